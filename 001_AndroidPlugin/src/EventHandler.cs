@@ -1,12 +1,12 @@
 using System;
 using System.Collections.Generic;
-using GameServices.Achievements;
-using GameServices.Events;
-using GameServices.Quests;
-using Alerts;
-using GameServices.Leaderboards;
-using GameServices.Nearby;
-using GameServices.Requests;
+using static AndroidPlugin.GameServices.Achievements;
+using static AndroidPlugin.GameServices.Events;
+using static AndroidPlugin.GameServices.Quests;
+using static AndroidPlugin.Alerts;
+using static AndroidPlugin.GameServices.Leaderboards;
+using static AndroidPlugin.GameServices.Nearby;
+using static AndroidPlugin.GameServices.Requests;
 
 namespace AndroidPlugin
 {

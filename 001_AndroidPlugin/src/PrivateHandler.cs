@@ -1,13 +1,13 @@
 using UnityEngine;
 using System.Collections.Generic;
-using GameServices.Achievements;
+using static AndroidPlugin.GameServices.Achievements;
 using System;
-using GameServices.Events;
-using GameServices.Quests;
-using Alerts;
-using GameServices.Leaderboards;
-using GameServices.Nearby;
-using GameServices.Requests;
+using static AndroidPlugin.GameServices.Events;
+using static AndroidPlugin.GameServices.Quests;
+using static AndroidPlugin.Alerts;
+using static AndroidPlugin.GameServices.Leaderboards;
+using static AndroidPlugin.GameServices.Nearby;
+using static AndroidPlugin.GameServices.Requests;
 
 namespace AndroidPlugin
 {
