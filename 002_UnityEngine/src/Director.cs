@@ -344,10 +344,10 @@ public class Director : MonoBehaviour
 		this.forceActiveState();
 		Score.Instance.EndChain();
 		ShipSelector.Instance.lockCollider.SetActive(true);
-		// This clears the first-level flag in the same place the tutorial check reads it.
+		// Finishing planet 1, zone 0 sets the first-level flag that the tutorial check reads.
 		if (GameManager.selectedPlanet == 1 && GameManager.selectedZone == 0)
 		{
-			PrefManager.firstLevelFinished = false;
+			PrefManager.firstLevelFinished = true;
 		}
 		// Stars and score are saved before unlockNextZone and sendGameDatas, so the achievement
 		// totals read the updated values.

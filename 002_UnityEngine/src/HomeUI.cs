@@ -56,7 +56,7 @@ public class HomeUI : MenuStage
 	IEnumerator appOfDaywp8()
 		{
 		yield return new WaitForSeconds(0.1f);
-		zalrivia.Instance.AppOfDayIfAvailable();
+		AndroidPlugin.Zalrivia.sendAppOfTheDay();
 		}
 		
 	void Start() 

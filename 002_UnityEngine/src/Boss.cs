@@ -1,0 +1,6 @@
+using UnityEngine;
+
+/// <summary>A level boss.</summary>
+public class Boss : MonoBehaviour
+{
+}

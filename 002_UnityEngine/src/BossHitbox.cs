@@ -1,0 +1,4 @@
+/// <summary>A damageable part of a boss.</summary>
+public class BossHitbox : Enemy
+{
+}

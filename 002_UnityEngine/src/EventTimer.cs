@@ -1,0 +1,4 @@
+/// <summary>A timer of level events.</summary>
+public class EventTimer
+{
+}
