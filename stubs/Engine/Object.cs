@@ -37,11 +37,7 @@ namespace UnityEngine
 
 		public static T Instantiate<T>(T original) where T : Object
 		{
-			GameObject source = original as GameObject ?? ((Component)(object)original).gameObject;
-			GameObject clone = PlayerLoop.Clone(source);
-			if (original is GameObject) return (T)(object)clone;
-			int index = source._components.IndexOf((Component)(object)original);
-			return (T)(object)clone._components[index];
+			return (T)PlayerLoop.Clone(original);
 		}
 
 		public static void Destroy(Object obj) { DestroyImmediate(obj); }

@@ -12,7 +12,6 @@ namespace UnityEngine
 	{
 		internal static readonly List<GameObject> _objects = new List<GameObject>();
 		internal static bool _loading;
-		static bool _inFrame;
 		static string _pendingScene;
 		static float _fixedAccum;
 		static readonly List<string> _sceneNames = new List<string>();
@@ -33,10 +32,11 @@ namespace UnityEngine
 
 		internal static string SceneName(int index) { return _sceneNames[index]; }
 
+		internal static void RequestScene(string name) { _pendingScene = name; }
+
 		/// <summary>Destroys what the last scene left (bar DontDestroyOnLoad), builds the scene, then wakes it.</summary>
 		public static void LoadScene(string name)
 		{
-			if (_inFrame) { _pendingScene = name; return; }
 			foreach (GameObject go in _objects.ToArray())
 				if (go.transform.parent == null && !go._keep && !go._destroyed) go.DestroyAll();
 			LoadedScene = name;
@@ -71,7 +71,6 @@ namespace UnityEngine
 
 		public static void Frame()
 		{
-			_inFrame = true;
 			Time.Advance(FrameTime);
 			foreach (MonoBehaviour b in Live().Where(b => !b._started).ToArray())
 			{
@@ -95,7 +94,6 @@ namespace UnityEngine
 			Each("OnGUI");
 			Input._pressed.Clear();
 			GUILayout._clicks.Clear();
-			_inFrame = false;
 			if (_pendingScene != null)
 			{
 				string scene = _pendingScene;
@@ -179,15 +177,17 @@ namespace UnityEngine
 			}
 		}
 
-		internal static GameObject Clone(GameObject source)
+		internal static Object Clone(Object original)
 		{
+			GameObject source = original as GameObject ?? ((Component)original).gameObject;
 			Dictionary<Object, Object> map = new Dictionary<Object, Object>();
 			GameObject clone = CloneTree(source, null, map);
 			clone.name = source.name + "(Clone)";
 			foreach (KeyValuePair<Object, Object> pair in map)
 				if (pair.Key is Component from && !(from is Transform)) CopyFields(from, (Component)pair.Value, map);
+			Object copy = map[original];
 			if (!_loading) WakeTree(clone);
-			return clone;
+			return copy;
 		}
 
 		static GameObject CloneTree(GameObject source, Transform parent, Dictionary<Object, Object> map)

@@ -59,8 +59,9 @@ namespace UnityEngine
 		public static bool isPlaying { get { return true; } }
 		public static int loadedLevel { get { return PlayerLoop.LoadedIndex; } }
 		public static string loadedLevelName { get { return PlayerLoop.LoadedScene; } }
-		public static void LoadLevel(int index) { PlayerLoop.LoadScene(PlayerLoop.SceneName(index)); }
-		public static void LoadLevel(string name) { PlayerLoop.LoadScene(name); }
+		/// <summary>The scene loads at the end of the frame, as the engine does.</summary>
+		public static void LoadLevel(int index) { PlayerLoop.RequestScene(PlayerLoop.SceneName(index)); }
+		public static void LoadLevel(string name) { PlayerLoop.RequestScene(name); }
 		public static void OpenURL(string url) { Debug.Log("[engine] open URL " + url); }
 	}
 

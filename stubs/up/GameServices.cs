@@ -24,6 +24,7 @@ namespace up
 		public static void signIn()
 		{
 			_signedIn = true;
+			Core.Print("signed in");
 			Core.Callback("GameServices_onSignInSucceeded", "");
 		}
 
