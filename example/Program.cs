@@ -36,9 +36,7 @@ static class Program
 					PlayerLoop.LoadScene("Game");
 					break;
 				case "tap":
-					MenuButton button = UnityEngine.Object.FindObjectsOfType<MenuButton>().FirstOrDefault(b => b.type.ToString() == step[1]);
-					if (button == null) Console.WriteLine("(no " + step[1] + " button is shown)");
-					else button.SendMessage("OnClick", null);
+					Host.Tap(step[1]);
 					Run(1);
 					break;
 				case "back":
@@ -46,7 +44,7 @@ static class Program
 					Run(1);
 					break;
 				case "contact":
-					Contact(step[1], step[2]);
+					Host.Contact(step[1], step[2]);
 					Run(1);
 					break;
 				case "wait":
@@ -84,8 +82,33 @@ static class Program
 		}
 	}
 
+	static void Summary()
+	{
+		Console.WriteLine("== score " + (Score.Instance != null ? Score.Instance.score : 0) + ", stars " + (GameManager.Instance != null ? GameManager.Instance.collectedStars : 0));
+		for (int hardness = 0; hardness < GameManager.HARDNESS.Length; hardness++)
+			for (int planet = 1; planet <= GameManager.PLANETS; planet++)
+				for (int zone = 0; zone < GameManager.ZONES; zone++)
+				{
+					int score = PrefManager.getZoneScore(planet, zone, hardness), stars = PrefManager.getZoneStars(planet, zone, hardness);
+					if (score > 0 || stars > 0 || (PrefManager.isZoneUnlocked(planet, zone, hardness) && (planet, zone) != (1, 0)))
+						Console.WriteLine("== saved " + planet + "-" + (zone + 1) + "-" + GameManager.HARDNESS[hardness].ToLower() + ": best " + score + ", stars " + stars + ", unlocked " + PrefManager.isZoneUnlocked(planet, zone, hardness));
+				}
+	}
+}
+
+/// <summary>The user's input, as the engine delivers it.</summary>
+public static class Host
+{
+	/// <summary>NGUI's OnClick on the shown button of that type.</summary>
+	public static void Tap(string type)
+	{
+		MenuButton button = UnityEngine.Object.FindObjectsOfType<MenuButton>().FirstOrDefault(b => b.type.ToString() == type);
+		if (button == null) Console.WriteLine("(no " + type + " button is shown)");
+		else button.SendMessage("OnClick", null);
+	}
+
 	/// <summary>A 2D contact from a collider with this tag, as the physics engine delivers it.</summary>
-	static void Contact(string name, string tag)
+	public static void Contact(string name, string tag)
 	{
 		GameObject[] objects = UnityEngine.Object.FindObjectsOfType<Transform>().Select(t => t.gameObject).ToArray();
 		GameObject target = objects.FirstOrDefault(go => go.name == name + "(Clone)") ?? objects.FirstOrDefault(go => go.name == name);
@@ -100,18 +123,5 @@ static class Program
 		if (tag != "Player") other.AddComponent<PooledGameobject>();
 		target.SendMessage("OnTriggerEnter2D", collider, SendMessageOptions.DontRequireReceiver);
 		UnityEngine.Object.Destroy(other);
-	}
-
-	static void Summary()
-	{
-		Console.WriteLine("== score " + (Score.Instance != null ? Score.Instance.score : 0) + ", stars " + (GameManager.Instance != null ? GameManager.Instance.collectedStars : 0));
-		for (int hardness = 0; hardness < GameManager.HARDNESS.Length; hardness++)
-			for (int planet = 1; planet <= GameManager.PLANETS; planet++)
-				for (int zone = 0; zone < GameManager.ZONES; zone++)
-				{
-					int score = PrefManager.getZoneScore(planet, zone, hardness), stars = PrefManager.getZoneStars(planet, zone, hardness);
-					if (score > 0 || stars > 0 || (PrefManager.isZoneUnlocked(planet, zone, hardness) && (planet, zone) != (1, 0)))
-						Console.WriteLine("== saved " + planet + "-" + (zone + 1) + "-" + GameManager.HARDNESS[hardness].ToLower() + ": best " + score + ", stars " + stars + ", unlocked " + PrefManager.isZoneUnlocked(planet, zone, hardness));
-				}
 	}
 }

@@ -6,7 +6,7 @@ using Type = MenuButton.ButtonType;
 /// The host's part: the Home and Game scenes as the editor holds them, each object with the
 /// components and inspector values its scripts read, and blank placeholder art.
 /// </summary>
-static class Scenes
+public static class Scenes
 {
 	/// <summary>The screens whose coming and going the run prints.</summary>
 	public static readonly List<GameObject> Screens = new List<GameObject>();

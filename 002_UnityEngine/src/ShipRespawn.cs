@@ -4,7 +4,7 @@ using UnityEngine;
 /// <summary>The moment after a ship is lost, while the next one comes in and cannot be hit.</summary>
 public class ShipRespawn : MonoBehaviour
 {
-	private const float DURATION = 2f;
+	private const float DURATION = 1f;
 
 	public bool respawning { get; private set; }
 
