@@ -7,7 +7,6 @@ using UnityEngine;
 using static AndroidPlugin.GameServices.Achievements;
 using static AndroidPlugin.GameServices.Quests;
 using static AndroidPlugin.GameServices.Requests;
-using Score = AndroidPlugin.GameServices.Leaderboards.Score;
 
 [assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
 
@@ -55,7 +54,7 @@ class Recorder : AndroidPlugin.EventHandler
 	public override void GameServices_onRequestReceived(GameRequest request) { Add("RequestReceived", request); }
 	public override void GameServices_onRequestSent(int result) { Add("RequestSent", result); }
 	public override void GameServices_onRequestUpdated(List<GameRequest> requests) { Add("RequestUpdated", requests); }
-	public override void GameServices_onLeaderboardsScoresLoaded(int statusCode, List<Score> scores) { Add("ScoresLoaded", statusCode, scores); }
+	public override void GameServices_onLeaderboardsScoresLoaded(int statusCode, List<AndroidPlugin.GameServices.Leaderboards.Score> scores) { Add("ScoresLoaded", statusCode, scores); }
 	public override void Core_onAlertsLoaded(List<Alerts.Alert> alerts) { Add("AlertsLoaded", alerts); }
 	public override void GameServices_onNearbyMessage(byte[] data) { Add("NearbyMessage", data); }
 	public override void GameServices_onNearbyStatusChanged(GameServices.Nearby.Status status) { Add("NearbyStatus", status); }
