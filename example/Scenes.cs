@@ -107,7 +107,9 @@ public static class Scenes
 	static T Stage<T>(string name) where T : MenuStage
 	{
 		GameObject go = Screen(name);
-		go.AddComponent<TweenPosition>().enabled = false;
+		TweenPosition slide = go.AddComponent<TweenPosition>();
+		slide.duration = 0.3f;
+		slide.enabled = false;
 		Transition(go, go);
 		return go.AddComponent<T>();
 	}
@@ -133,7 +135,9 @@ public static class Scenes
 		social.buttonAchievement = Button(popup, "Button_Achievements", Type.SOCIAL_ACHIEVEMENTS);
 
 		GameObject home = Screen("Home");
-		home.AddComponent<TweenPosition>().enabled = false;
+		TweenPosition slide = home.AddComponent<TweenPosition>();
+		slide.duration = 0.3f;
+		slide.enabled = false;
 		Transition(home, home);
 		GameObject title = Obj("Title", home);
 		title.AddComponent<UITexture>();

@@ -1,0 +1,150 @@
+using UnityEngine;
+using Xunit;
+using Type = MenuButton.ButtonType;
+
+public class MenuJobTests
+{
+	[Fact]
+	public void HomeComesInAndAFirstStartGoesStraightIntoTheFirstLevel()
+	{
+		string output = Play.Output(() => { Play.Scene("Home"); Play.Wait(2f); });
+		Assert.Contains("play music_menu", output);
+		Assert.Contains("track gamestart", output);
+		Assert.Contains("app of the day requested", output);
+		Assert.True(HomeUI.Instance.activated);
+		Assert.Equal("Icon_Gamecenter", HomeUI.Instance.buttonSocial.icon.spriteName);
+		Assert.False(PrefManager.isFirstSignIn);
+		Play.Tap(Type.HOME_START);
+		Assert.Equal("Game", PlayerLoop.LoadedScene);
+		Assert.Equal((1, 0, 0, false), (GameManager.selectedPlanet, GameManager.selectedZone, GameManager.selectedHardness, PrefManager.isFirstGame));
+
+		PlayerLoop.LoadScene("Home");
+		Play.Wait(2f);
+		output = Play.Output(() => { Play.Tap(Type.HOME_START); Play.Wait(1f); });
+		Assert.DoesNotContain("track gamestart", output);
+		Assert.Equal("Home", PlayerLoop.LoadedScene);
+		Assert.True(WorldSelectUI.Instance.activated);
+		Assert.False(HomeUI.Instance.gameObject.activeSelf);
+	}
+
+	[Fact]
+	public void HomeButtonsReachTheirServices()
+	{
+		Play.Scene("Home");
+		Play.Wait(2f);
+		string output = Play.Output(() =>
+		{
+			foreach (Type type in new[] { Type.HOME_MOREGAMES, Type.HOME_FACEBOOK, Type.HOME_SHARE, Type.HOME_NEWSLETTER })
+			{
+				Play.Tap(type);
+				Play.Wait(1f);
+			}
+			Play.Tap(Type.HOME_PROMO_SQUADRON);
+		});
+		Assert.Contains("track home/moregames", output);
+		Assert.Contains("[device] more games", output);
+		Assert.Contains("open URL https://www.facebook.com/FACEBOOK_PAGE_ID", output);
+		Assert.Contains("share 'Share Sky Shooter 1945' (Sky Shooter 1945): I'm playing Sky Shooter 1945! Get it here: https://play.google.com/store/apps/details?id=", output);
+		Assert.Contains("track home/newsletter", output);
+		Assert.Contains("open URL https://play.google.com/store/apps/details?id=", output);
+		foreach (string id in new[] { "MoreGames", "Social", "Share", "Newsletter" }) Assert.Contains("Squadron1945." + id, output);
+		Assert.True(HomeUI.Instance.activated);
+		Assert.Contains("track home/settings", Play.Output(() => { Play.Tap(Type.HOME_SETTINGS); Play.Wait(1f); }));
+		Assert.True(SettingsUI.Instance.activated);
+		Assert.False(HomeUI.Instance.activated);
+	}
+
+	[Fact]
+	public void BackGoesToTheQuitStageAndTheThirdLaunchAsksForARating()
+	{
+		Play.Scene("Home");
+		Play.Wait(2f);
+		Assert.Contains("track home/back", Play.Output(Play.Back));
+		Play.Wait(1f);
+		Assert.True(QuitUI.Instance.activated);
+		Assert.False(HomeUI.Instance.gameObject.activeSelf);
+
+		PrefManager.showAsk4RateAtLaunch();
+		PrefManager.showAsk4RateAtLaunch();
+		GameManager.ask4RateOnce = true;
+		PlayerLoop.LoadScene("Home");
+		Play.Wait(2f);
+		Assert.True(Ask4RatePopup.Instance.gameObject.activeSelf);
+		Assert.False(HomeUI.Instance.activated);
+		Assert.False(GameManager.ask4RateOnce);
+	}
+
+	[Fact]
+	public void SocialPopupConnectsShowsAndCloses()
+	{
+		Play.Scene("Home");
+		Play.Wait(2f);
+		Play.Tap(Type.HOME_SOCIAL);
+		Play.Wait(1f);
+		SocialPopup popup = HomeUI.Instance.socialPopup;
+		UILabel connect = popup.buttonConnect.GetComponentInChildren<UILabel>();
+		Assert.Equal("Sign out", connect.text);
+		Play.Tap(Type.SOCIAL_CONNECT);
+		Assert.Equal(("Sign in", Color.black, "Icon_Gamecenter_off"), (connect.text, popup.buttonLeaderboard.label.color, HomeUI.Instance.buttonSocial.icon.spriteName));
+		Assert.False(AndroidPlugin.GameServices.isSignedIn());
+		Play.Tap(Type.SOCIAL_CONNECT);
+		Assert.Equal(("Sign out", Color.white, "Icon_Gamecenter"), (connect.text, popup.buttonLeaderboard.label.color, HomeUI.Instance.buttonSocial.icon.spriteName));
+		string output = Play.Output(() => { Play.Tap(Type.SOCIAL_LEADERBOARD); Play.Tap(Type.SOCIAL_ACHIEVEMENTS); });
+		Assert.Contains("show all leaderboards", output);
+		Assert.Contains("show achievements", output);
+		Assert.False(HomeUI.Instance.activated);
+		Play.Tap(Type.SOCIAL_CLOSE);
+		Play.Wait(1f);
+		Assert.False(popup.gameObject.activeSelf);
+		Assert.True(HomeUI.Instance.activated);
+		Play.Tap(Type.HOME_SOCIAL);
+		Play.Wait(1f);
+		Play.Back();
+		Play.Wait(1f);
+		Assert.False(popup.gameObject.activeSelf);
+	}
+
+	[Fact]
+	public void RemovingAdsIsUnpaidUntilTheStoreSaysPaid()
+	{
+		Play.Scene("Home");
+		Play.Wait(2f);
+		Assert.Contains("Purchase of remove_ads not completed", Play.Output(() => Play.Tap(Type.REMOVE_ADS)));
+		Assert.False(InAppManager.adsRemoved);
+		GameObject.Find("AndroidEventHandler").SendMessage("Inapp_onItemPurchaseOK", "remove_ads");
+		Assert.True(InAppManager.adsRemoved);
+		Play.Wait(1f);
+		Assert.False(HomeUI.Instance.buttonRemoveAds.GetComponent<TransitionWidget>().IsPlayed);
+		PlayerLoop.LoadScene("Home");
+		Assert.True(InAppManager.adsRemoved);
+		InAppManager.Instance.restoreInApp();
+		Assert.True(InAppManager.adsRemoved);
+	}
+
+	[Fact]
+	public void RemoveAdsPopupComesInAndHandsBackToSettings()
+	{
+		Play.Scene("Home");
+		GameObject go = new GameObject("RemoveAds");
+		go.AddComponent<UIWidget>();
+		go.AddComponent<TransitionWidget>().eventReceiver = go;
+		GameObject ok = new GameObject("Button_Ok");
+		ok.transform.parent = go.transform;
+		ok.AddComponent<TransitionWidget>();
+		RemoveAdsPopup popup = go.AddComponent<RemoveAdsPopup>();
+		popup.fader = new GameObject("Fader").AddComponent<TransitionWidget>();
+		popup.buttonOk = ok.AddComponent<MenuButton>();
+		popup.buttonOk.type = Type.OK;
+		go.SendMessage("Awake");
+		Assert.False(go.activeSelf);
+		popup.show();
+		Play.Wait(0.1f);
+		Play.Tap(Type.OK);
+		Play.Wait(0.1f);
+		Assert.False(go.activeSelf);
+		Assert.True(SettingsUI.Instance.activated);
+		popup.show();
+		Play.Wait(0.1f);
+		Assert.Contains("track home/removeads/back", Play.Output(Play.Back));
+	}
+}
