@@ -405,7 +405,10 @@ public static class Scenes
 		Hud();
 		Squadron();
 		EndScreens();
-		Obj("DebugMode").AddComponent<DebugMode>();
+		DebugMode debug = Obj("DebugMode").AddComponent<DebugMode>();
+		debug.TweenBar = Obj("BarFlash", debug.gameObject).AddComponent<TweenAlpha>();
+		debug.TweenBeat = Obj("BeatFlash", debug.gameObject).AddComponent<TweenAlpha>();
+		debug.TweenBar.enabled = debug.TweenBeat.enabled = false;
 		Obj("Director").AddComponent<Director>();
 	}
 }
