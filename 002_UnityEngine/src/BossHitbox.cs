@@ -1,4 +1,12 @@
-/// <summary>A damageable part of a boss.</summary>
-public class BossHitbox : Enemy
+using UnityEngine;
+
+/// <summary>A part of a boss that takes hits for the boss's body.</summary>
+public class BossHitbox : MonoBehaviour
 {
+	public Enemy Body;
+
+	public void RegisterHit(float p_damage)
+	{
+		Body.RegisterHit(p_damage);
+	}
 }

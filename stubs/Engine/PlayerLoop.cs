@@ -91,6 +91,7 @@ namespace UnityEngine
 			foreach (MonoBehaviour b in Live().ToArray())
 				foreach (Coroutine c in b._routines.ToArray())
 					if (IsLive(b) && b._routines.Contains(c) && Ready(c)) Step(b, c);
+			GUILayout.Drawn.Clear();
 			Each("OnGUI");
 			Input._pressed.Clear();
 			GUILayout._clicks.Clear();

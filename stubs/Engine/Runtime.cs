@@ -94,7 +94,7 @@ namespace UnityEngine
 
 	public sealed class GUILayoutOption { }
 
-	/// <summary>Records what OnGUI drew in the last frame and answers a click the host queued by button text.</summary>
+	/// <summary>Records what OnGUI drew in the last frame (Drawn) and answers a click the host queued by button text.</summary>
 	public static class GUILayout
 	{
 		internal static readonly List<string> _clicks = new List<string>();
@@ -103,7 +103,7 @@ namespace UnityEngine
 		/// <summary>Host side: the next button whose text starts with this answers true.</summary>
 		public static void Click(string textStart) { _clicks.Add(textStart); }
 
-		static void Draw(string text) { if (Drawn.Count > 200) Drawn.RemoveAt(0); Drawn.Add(text); }
+		static void Draw(string text) { Drawn.Add(text); }
 		public static void BeginVertical(params GUILayoutOption[] options) { }
 		public static void EndVertical() { }
 		public static void BeginHorizontal(params GUILayoutOption[] options) { }
