@@ -140,6 +140,14 @@ public class LevelJobTests
 		Assert.Contains("track badjob/back", Play.Output(Play.Back));
 		Play.Wait(1.5f);
 		Assert.True(GameOverUI.Instance.gameObject.activeSelf);
+		Play.Scene("Game");
+		Play.Wait(3f);
+		Play.LoseAllShips();
+		Play.Wait(5f);
+		UnityAdsManager.Instance.UnityAdsResult(UnityEngine.Advertisements.ShowResult.Skipped);
+		Assert.False(ContinueAdsUI.Instance.gameObject.activeSelf);
+		Assert.True(GameOverUI.Instance.buttonRetry.gameObject.activeSelf);
+		Assert.True(Director.Instance.isGameEnded);
 	}
 
 	[Fact]
@@ -162,6 +170,10 @@ public class LevelJobTests
 		GameManager.selectedZone = 9;
 		Play.Tap(Type.GOODJOB_CONTINUE);
 		Assert.Equal(("Home", LoadingUI.NextScene.Level), (PlayerLoop.LoadedScene, LoadingUI.nextScene));
+		Play.Wait(0.1f);
+		Assert.True(WorldSelectUI.Instance.activated && LevelSelectUI.Instance.activated);
+		Assert.Equal((1, 0, 1), (GameManager.selectedPlanet, GameManager.selectedZone, GameManager.selectedHardness));
+		Assert.Empty(PlayerLoop.Errors);
 
 		Play.ToGoodJob();
 		Assert.Contains("track goodjob/home/1-1-easy", Play.Output(() => Play.Tap(Type.GOODJOB_HOME)));
