@@ -41,7 +41,6 @@ public abstract class UITweener : MonoBehaviour
 	float _delayLeft;
 
 	public void PlayForward() { Play(true); }
-	public void PlayReverse() { Play(false); }
 
 	public void Play(bool forward)
 	{

@@ -38,19 +38,24 @@ public static class PrefManager
 	public static bool soundEnabled { get { return getBool("soundEnabled", true); } set { setBool("soundEnabled", value); } }
 	public static bool musicEnabled { get { return getBool("musicEnabled", true); } set { setBool("musicEnabled", value); } }
 
+	/// <summary>Keeps the best value: a lower one leaves the saved one as it is.</summary>
+	private static void keepBest(string key, int value)
+	{
+		if (value > PlayerPrefs.GetInt(key))
+		{
+			PlayerPrefs.SetInt(key, value);
+			PlayerPrefs.Save();
+		}
+	}
+
 	public static int getZoneScore(int planet, int zone, int hardness)
 	{
 		return PlayerPrefs.GetInt(zoneKey("score", planet, zone, hardness));
 	}
 
-	/// <summary>Keeps the best score: a lower one leaves the saved score as it is.</summary>
 	public static void updateZoneScore(int score, int planet, int zone, int hardness)
 	{
-		if (score > getZoneScore(planet, zone, hardness))
-		{
-			PlayerPrefs.SetInt(zoneKey("score", planet, zone, hardness), score);
-			PlayerPrefs.Save();
-		}
+		keepBest(zoneKey("score", planet, zone, hardness), score);
 	}
 
 	public static int getZoneStars(int planet, int zone, int hardness)
@@ -60,11 +65,7 @@ public static class PrefManager
 
 	public static void updateZoneStars(int stars, int planet, int zone, int hardness)
 	{
-		if (stars > getZoneStars(planet, zone, hardness))
-		{
-			PlayerPrefs.SetInt(zoneKey("stars", planet, zone, hardness), stars);
-			PlayerPrefs.Save();
-		}
+		keepBest(zoneKey("stars", planet, zone, hardness), stars);
 	}
 
 	/// <summary>The best stars of every zone of the planet at this hardness.</summary>

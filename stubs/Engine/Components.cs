@@ -18,7 +18,6 @@ namespace UnityEngine
 		public Material(string name) { this.name = name; }
 		public Material(Material source) { name = source.name; foreach (var v in source._values) _values[v.Key] = v.Value; }
 		public void SetFloat(string name, float value) { _values[name] = value; }
-		public float GetFloat(string name) { return _values.TryGetValue(name, out object v) ? (float)v : 0f; }
 		public void SetColor(string name, Color value) { _values[name] = value; }
 		public Color GetColor(string name) { return _values.TryGetValue(name, out object v) ? (Color)v : Color.white; }
 		public void SetTexture(string name, Texture value) { _values[name] = value; }

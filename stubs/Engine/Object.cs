@@ -61,8 +61,6 @@ namespace UnityEngine
 			return PlayerLoop.ActiveComponents().FirstOrDefault(type.IsInstanceOfType);
 		}
 
-		public static T FindObjectOfType<T>() where T : Object { return (T)FindObjectOfType(typeof(T)); }
-
 		public static T[] FindObjectsOfType<T>() where T : Object
 		{
 			return PlayerLoop.ActiveComponents().OfType<T>().ToArray();
@@ -76,13 +74,11 @@ namespace UnityEngine
 		internal bool _prefab;
 		private bool _activeSelf = true;
 
-		public GameObject(string name) : this(name, true) { }
-
-		internal GameObject(string name, bool addTransform)
+		public GameObject(string name)
 		{
 			this.name = name;
 			tag = "Untagged";
-			if (addTransform) AddComponentInternal(typeof(Transform), false);
+			AddComponentInternal(typeof(Transform), false);
 			PlayerLoop._objects.Add(this);
 		}
 
@@ -148,8 +144,7 @@ namespace UnityEngine
 			PlayerLoop._objects.Remove(this);
 		}
 
-		public T GetComponent<T>() { return (T)(object)GetComponent(typeof(T)); }
-		public Component GetComponent(Type type) { return _components.FirstOrDefault(type.IsInstanceOfType); }
+		public T GetComponent<T>() { return _components.OfType<T>().FirstOrDefault(); }
 		public T[] GetComponents<T>() { return _components.OfType<T>().ToArray(); }
 
 		public T GetComponentInChildren<T>() { return GetComponentsInChildren<T>().FirstOrDefault(); }
@@ -210,7 +205,6 @@ namespace UnityEngine
 
 		public bool CompareTag(string tag) { return _gameObject.CompareTag(tag); }
 		public T GetComponent<T>() { return _gameObject.GetComponent<T>(); }
-		public Component GetComponent(Type type) { return _gameObject.GetComponent(type); }
 		public T[] GetComponents<T>() { return _gameObject.GetComponents<T>(); }
 		public T GetComponentInChildren<T>() { return _gameObject.GetComponentInChildren<T>(); }
 		public T[] GetComponentsInChildren<T>() { return _gameObject.GetComponentsInChildren<T>(); }

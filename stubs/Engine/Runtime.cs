@@ -58,7 +58,6 @@ namespace UnityEngine
 	{
 		public static bool isPlaying { get { return true; } }
 		public static int loadedLevel { get { return PlayerLoop.LoadedIndex; } }
-		public static string loadedLevelName { get { return PlayerLoop.LoadedScene; } }
 		/// <summary>The scene loads at the end of the frame, as the engine does.</summary>
 		public static void LoadLevel(int index) { PlayerLoop.RequestScene(PlayerLoop.SceneName(index)); }
 		public static void LoadLevel(string name) { PlayerLoop.RequestScene(name); }
@@ -85,9 +84,6 @@ namespace UnityEngine
 		static readonly Dictionary<string, object> _values = new Dictionary<string, object>();
 		public static int GetInt(string key, int defaultValue = 0) { return _values.TryGetValue(key, out object v) ? (int)v : defaultValue; }
 		public static void SetInt(string key, int value) { _values[key] = value; }
-		public static string GetString(string key, string defaultValue = "") { return _values.TryGetValue(key, out object v) ? (string)v : defaultValue; }
-		public static void SetString(string key, string value) { _values[key] = value; }
-		public static bool HasKey(string key) { return _values.ContainsKey(key); }
 		public static void DeleteAll() { _values.Clear(); }
 		public static void Save() { }
 	}
