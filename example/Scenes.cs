@@ -99,6 +99,7 @@ public static class Scenes
 			// The manager runs in edit mode: the editor's Update already made its sources.
 			go.SendMessage("Update");
 		}
+		Obj("TimeHelper").AddComponent<TimeHelper>();
 		GameObject loading = Obj("Loading");
 		Transition(loading, null);
 		loading.AddComponent<LoadingMenuUI>();
@@ -154,7 +155,6 @@ public static class Scenes
 		ui.buttonStart = Button(home, "Button_Start", Type.HOME_START);
 		ui.buttonMoreGames = Button(home, "Button_MoreGames", Type.HOME_MOREGAMES);
 		ui.buttonSettings = Button(home, "Button_Settings", Type.HOME_SETTINGS);
-		ui.buttonAOTD = Button(home, "Button_AppOfTheDay", Type.HOME_PROMO_SQUADRON);
 		ui.buttonSocial = Button(home, "Button_Social", Type.HOME_SOCIAL);
 		ui.buttonFB = Button(home, "Button_Facebook", Type.HOME_FACEBOOK);
 		ui.buttonShare = Button(home, "Button_Share", Type.HOME_SHARE);
@@ -165,6 +165,8 @@ public static class Scenes
 		GameObject aotd = Obj("AppOfTheDay", home);
 		aotd.AddComponent<BoxCollider2D>();
 		ui.aotd = aotd.AddComponent<AppOfTheDay>();
+		// The app of the day opens from its own object: its button is outside the home screen's taps.
+		ui.buttonAOTD = Button(null, "Button_AppOfTheDay", Type.HOME_PROMO_SQUADRON);
 
 		GameObject shop = Obj("InApp");
 		OpenInAppPurchase.InAppRef removeAds = shop.AddComponent<OpenInAppPurchase.InAppRef>();
@@ -376,7 +378,6 @@ public static class Scenes
 		GameBounds gameBounds = bounds.AddComponent<GameBounds>();
 		gameBounds.BoundsThickness = 1f;
 		Obj("GameManager").AddComponent<GameManager>();
-		Obj("TimeHelper").AddComponent<TimeHelper>();
 		GameObject music = Obj("Music");
 		music.AddComponent<AudioSource>().clip = AudioClip.Create("music_level", 1, 1, 44100, false);
 		music.AddComponent<MusicSource>().DefaultMusic = ScriptableObject.CreateInstance<Music>();

@@ -104,5 +104,8 @@ public class RuleTests
 		Assert.InRange(Time.timeScale, 0.65f, 0.75f);
 		clock.ResetTime();
 		Assert.Equal(1f, Time.timeScale);
+		clock.Pause();
+		PlayerLoop.LoadScene("Home");
+		Assert.Equal((1f, false), (Time.timeScale, Utils2.Timer.paused));
 	}
 }

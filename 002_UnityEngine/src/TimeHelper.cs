@@ -34,9 +34,11 @@ public class TimeHelper : MonoBehaviour
 		get { return _paused ? 0f : Time.fixedDeltaTime; }
 	}
 
+	/// <summary>A new clock runs, whatever the last scene's clock left paused.</summary>
 	private void Awake()
 	{
 		_instance = this;
+		Unpause();
 	}
 
 	/// <summary>Moves the speed toward its target, at once or by the given step per second.</summary>
