@@ -28,7 +28,11 @@ namespace up
 			Core.Callback("GameServices_onSignInSucceeded", "");
 		}
 
-		public static void signOut() { _signedIn = false; }
+		public static void signOut()
+		{
+			_signedIn = false;
+			Core.Print("signed out");
+		}
 
 		public static void leaderboards_submitScore(string id, long score)
 		{
