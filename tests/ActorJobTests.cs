@@ -109,13 +109,40 @@ public class ActorJobTests
 		Assert.Null(child.PositionParent);
 
 		Drifter aimed = Drifter("Enemy_Bullet", new Vector3(3, 3, 0), 0f);
+		aimed.SpriteLookDirection = true;
 		Vector3 ship = Squadron.Instance.MainShip.transform.position, start = aimed.transform.position;
 		Play.Wait(0.2f);
 		Vector3 moved = aimed.transform.position - start, toShip = ship - start;
 		Assert.Equal(Mathf.Atan2(toShip.y, toShip.x), Mathf.Atan2(moved.y, moved.x), 2);
+		Assert.Equal(Mathf.Atan2(-moved.y, -moved.x), Mathf.Atan2(aimed.transform.up.y, aimed.transform.up.x), 2);
+
+		Drifter spinner = Drifter("Enemy_Small", new Vector3(0, 5, 0), 0f);
+		spinner.SpriteRotationPerSecond = 0.5f;
+		Play.Wait(1f);
+		Vector3 spriteUp = spinner.transform.GetChild(0).up;
+		Assert.Equal((0f, 1f), (spriteUp.x, spriteUp.y), new PairComparer());
+
+		GameObject homingPrefab = GameObject.CreatePrefab("Homing");
+		homingPrefab.AddComponent<Rigidbody2D>();
+		homingPrefab.AddComponent<PooledGameobject>();
+		Drifter homing = homingPrefab.AddComponent<global::Drifter>();
+		(homing.Movements, homing.Loops, homing.MovementsCanFire) = (new List<Movement>(enemy.Movements), new List<int> { 1 }, new List<bool> { true });
+		homingPrefab.AddComponent<HomingShot>();
+		homing = Object.Instantiate(homingPrefab).GetComponent<Drifter>();
+		homing.transform.position = new Vector3(0, 6, 0);
+		homing.InitializeParentData();
+		Assert.Equal((1f, 0f), (homing.HomingDirection.Value.x, homing.HomingDirection.Value.y), new PairComparer());
+		Play.Wait(0.5f);
+		Assert.True(homing.HomingDirection.Value.y < -0.5f && homing.HomingDirection.Value.x > 0f);
 		aimed.DestroyUponOOB = true;
 		aimed.SendMessage("OnTriggerEnter2D", Collider("OOB"));
 		Assert.True(aimed.GetComponent<PooledGameobject>().Disposed);
+	}
+
+	class PairComparer : IEqualityComparer<(float, float)>
+	{
+		public bool Equals((float, float) a, (float, float) b) { return System.Math.Abs(a.Item1 - b.Item1) < 0.01f && System.Math.Abs(a.Item2 - b.Item2) < 0.01f; }
+		public int GetHashCode((float, float) v) { return 0; }
 	}
 
 	[Fact]
