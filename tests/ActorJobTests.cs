@@ -207,8 +207,8 @@ public class ActorJobTests
 			Assert.InRange(area.radius, 2.5f, 3.5f);
 			Play.Wait(0.3f);
 		});
-		Assert.Single(Regex.Matches(output, "Squadron1945.Eatthis"));
-		Assert.Contains("Squadron1945.Clean", output);
+		Assert.Single(Regex.Matches(output, @"\.Eatthis\n"));
+		Assert.Contains(".Clean\n", output);
 		Assert.False(area.enabled);
 		Assert.False(blast.activeSelf);
 	}
@@ -228,7 +228,7 @@ public class ActorJobTests
 			for (int ship = 3; ship >= 0; ship--) AchievementManager.maxPowerShip(ship);
 			AchievementManager.maxPowerShip(0);
 		});
-		string[] ids = Regex.Matches(output, @"Squadron1945\.(\w+)").Select(m => m.Groups[1].Value).ToArray();
+		string[] ids = Regex.Matches(output, @"achievement [\w.]*\.(\w+)\n").Select(m => m.Groups[1].Value).ToArray();
 		Assert.Equal(new[] { "100X", "300X", "500X", "Power100", "Power300", "Power500", "Reaper", "Over9000" }, ids);
 	}
 

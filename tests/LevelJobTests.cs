@@ -12,7 +12,7 @@ public class LevelJobTests
 		Assert.Contains("track start/1-1-easy", output);
 		Assert.Contains("play sfx_ingame_explosion_small", output);
 		Assert.Contains("track game/forceendofgame", output);
-		Assert.Contains("Squadron1945.Immortaleasy", output);
+		Assert.Contains(".Immortaleasy\n", output);
 		Assert.Contains("score 100 on leaderboard_easy", output);
 		Assert.True(GoodJobUI.Instance.gameObject.activeSelf);
 		Assert.True(Director.endEventActivated);

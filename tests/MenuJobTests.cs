@@ -47,7 +47,7 @@ public class MenuJobTests
 		Assert.Contains("share 'Share Sky Shooter 1945' (Sky Shooter 1945): I'm playing Sky Shooter 1945! Get it here: https://play.google.com/store/apps/details?id=", output);
 		Assert.Contains("track home/newsletter", output);
 		Assert.Contains("open URL https://play.google.com/store/apps/details?id=", output);
-		foreach (string id in new[] { "MoreGames", "Social", "Share", "Newsletter" }) Assert.Contains("Squadron1945." + id, output);
+		foreach (string id in new[] { "MoreGames", "Social", "Share", "Newsletter" }) Assert.Contains("." + id + "\n", output);
 		Assert.True(HomeUI.Instance.activated);
 		Assert.Contains("track home/settings", Play.Output(() => { Play.Tap(Type.HOME_SETTINGS); Play.Wait(1f); }));
 		Assert.True(SettingsUI.Instance.activated);
