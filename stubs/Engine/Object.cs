@@ -253,7 +253,7 @@ namespace UnityEngine
 		internal static MethodInfo Find(Type type, string name)
 		{
 			if (_methods.TryGetValue((type, name), out MethodInfo found)) return found;
-			for (Type t = type; found == null && t != null && t != typeof(MonoBehaviour); t = t.BaseType)
+			for (Type t = type; found == null && t != typeof(MonoBehaviour) && t != typeof(ScriptableObject); t = t.BaseType)
 				found = t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)
 					.FirstOrDefault(m => m.Name == name && m.GetParameters().Length <= 1);
 			return _methods[(type, name)] = found;
@@ -306,10 +306,7 @@ namespace UnityEngine
 		public static T CreateInstance<T>() where T : ScriptableObject
 		{
 			T instance = (T)Activator.CreateInstance(typeof(T), true);
-			MethodInfo onEnable = null;
-			for (Type t = typeof(T); onEnable == null && t != typeof(ScriptableObject); t = t.BaseType)
-				onEnable = t.GetMethod("OnEnable", BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
-			onEnable?.Invoke(instance, null);
+			MonoBehaviour.Find(typeof(T), "OnEnable")?.Invoke(instance, null);
 			return instance;
 		}
 	}
