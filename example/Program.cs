@@ -4,12 +4,13 @@ using System.Linq;
 using UnityEngine;
 
 /// <summary>
-/// Runs the game here: loads a scene and feeds the user's steps (taps on buttons by type, the Back
-/// key, 2D contacts, waiting), printing what the game logs and does.
+/// Runs the game here: loads a scene and feeds the user's steps (taps on buttons by type or on objects
+/// by name, the Back key, touches, 2D contacts, waiting), printing what the game logs and does.
 /// </summary>
 static class Program
 {
 	static readonly Dictionary<GameObject, bool> Shown = new Dictionary<GameObject, bool>();
+	static string _player;
 
 	static int Main(string[] args)
 	{
@@ -43,6 +44,15 @@ static class Program
 					Input.PressKey(KeyCode.Escape);
 					Run(1);
 					break;
+				case "touch":
+					string[] point = step[1].Split(',');
+					Input.Touch(new Vector3(float.Parse(point[0]), float.Parse(point[1]), 0));
+					Run(1);
+					break;
+				case "release":
+					Input.Release();
+					Run(1);
+					break;
 				case "contact":
 					Host.Contact(step[1], step[2]);
 					Run(1);
@@ -51,7 +61,7 @@ static class Program
 					Run((int)Math.Round(float.Parse(step[1]) / PlayerLoop.FrameTime));
 					break;
 				default:
-					Console.Error.WriteLine("usage: plugin | home | game <planet> <zone> <hardness>, then tap:<ButtonType> back contact:<object>:<tag> wait:<seconds>");
+					Console.Error.WriteLine("usage: plugin | home | game <planet> <zone> <hardness>, then tap:<ButtonType or object> back touch:<x>,<y> release contact:<object>:<tag> wait:<seconds>");
 					return 2;
 			}
 			Watch();
@@ -69,9 +79,18 @@ static class Program
 		}
 	}
 
-	/// <summary>Prints each screen that came or went.</summary>
+	/// <summary>Prints each screen that came or went, and where the player's main ship is and what it does.</summary>
 	static void Watch()
 	{
+		string player = null;
+		if (Squadron.Instance != null)
+		{
+			ShipController ship = Squadron.Instance.MainShipController;
+			player = ship.name + " at " + ship.transform.position + (ship.ActiveMode.Weapons.Any(w => w.activeSelf) ? ", firing" : "")
+				+ (UnityEngine.Object.FindObjectOfType(typeof(PlayerBomb)) != null ? ", its bomb going off" : "");
+		}
+		if (player != null && player != _player) Console.WriteLine("[player] " + player);
+		_player = player;
 		foreach (GameObject screen in Scenes.Screens.ToArray())
 		{
 			bool shown = screen != null && screen.activeInHierarchy;
@@ -99,29 +118,28 @@ static class Program
 /// <summary>The user's input, as the engine delivers it.</summary>
 public static class Host
 {
-	/// <summary>NGUI's OnClick on the shown button of that type.</summary>
-	public static void Tap(string type)
-	{
-		MenuButton button = UnityEngine.Object.FindObjectsOfType<MenuButton>().FirstOrDefault(b => b.type.ToString() == type);
-		if (button == null) Console.WriteLine("(no " + type + " button is shown)");
-		else button.SendMessage("OnClick", null);
-	}
-
-	/// <summary>A 2D contact from a collider with this tag, as the physics engine delivers it.</summary>
-	public static void Contact(string name, string tag)
+	/// <summary>An object on screen by name, a pooled copy first.</summary>
+	static GameObject Find(string name)
 	{
 		GameObject[] objects = UnityEngine.Object.FindObjectsOfType<Transform>().Select(t => t.gameObject).ToArray();
-		GameObject target = objects.FirstOrDefault(go => go.name == name + "(Clone)") ?? objects.FirstOrDefault(go => go.name == name);
-		if (target == null)
-		{
-			Console.WriteLine("(no " + name + " on screen)");
-			return;
-		}
-		GameObject other = new GameObject(tag) { tag = tag };
-		Collider2D collider = other.AddComponent<CircleCollider2D>();
-		if (tag == "FriendlyBullet") other.AddComponent<PlayerBullet>().Damage = 10f;
-		if (tag != "Player") other.AddComponent<PooledGameobject>();
-		target.SendMessage("OnTriggerEnter2D", collider, SendMessageOptions.DontRequireReceiver);
-		UnityEngine.Object.Destroy(other);
+		return objects.FirstOrDefault(go => go.name == name + "(Clone)") ?? objects.FirstOrDefault(go => go.name == name);
+	}
+
+	/// <summary>NGUI's OnClick on the shown button of that MenuButton.ButtonType, or on the object of that name unless its collider is off.</summary>
+	public static void Tap(string name)
+	{
+		GameObject target = UnityEngine.Object.FindObjectsOfType<MenuButton>().FirstOrDefault(b => b.type.ToString() == name)?.gameObject ?? Find(name);
+		Collider collider = target == null ? null : target.GetComponent<Collider>();
+		if (target == null || (collider != null && !collider.enabled)) Console.WriteLine("(no " + name + " to tap)");
+		else target.SendMessage("OnClick", null, SendMessageOptions.DontRequireReceiver);
+	}
+
+	/// <summary>A 2D contact on the object from the first collider on screen with that tag, as the physics engine delivers it.</summary>
+	public static void Contact(string name, string tag)
+	{
+		GameObject target = Find(name);
+		Collider2D from = UnityEngine.Object.FindObjectsOfType<Collider2D>().FirstOrDefault(c => c.enabled && c.CompareTag(tag));
+		if (target == null || from == null) Console.WriteLine("(no " + (target == null ? name : tag) + " on screen)");
+		else target.SendMessage("OnTriggerEnter2D", from, SendMessageOptions.DontRequireReceiver);
 	}
 }

@@ -91,7 +91,9 @@ public static class Scenes
 			sound.toLoad = new List<AudioClip>();
 			foreach (string clip in Clips) sound.toLoad.Add(AudioClip.Create(clip, 1, 1, 44100, false));
 			sound.listLoop = new List<Sound>();
+			// The editor marks the in-game loops to loop.
 			sound.listOneShot = new List<Sound>();
+			foreach (AudioClip clip in sound.toLoad.FindAll(c => c.name.EndsWith("_loop"))) sound.listOneShot.Add(new Sound { clip = clip, loop = true });
 			sound.MAX_SOUND_ONESHOT = 8;
 			sound.totalSmallExplosion = 3;
 			sound.totalMediumExplosion = 2;
@@ -219,6 +221,14 @@ public static class Scenes
 		return go;
 	}
 
+	/// <summary>A pick-up that drifts down, its glow pulsing.</summary>
+	static T Collectible<T>(string name, out SpriteRenderer glow) where T : Component
+	{
+		GameObject go = Drifting(name, "Untagged", 0.03f, 0f, 8f);
+		glow = Obj("Glow", go).AddComponent<SpriteRenderer>();
+		return go.AddComponent<T>();
+	}
+
 	static GameObject EventShip(string name, LevelEventShip.Kind kind)
 	{
 		GameObject go = GameObject.CreatePrefab(name);
@@ -240,9 +250,22 @@ public static class Scenes
 		PowerUp powerUp = Pickup<PowerUp>("PowerUp_Generic").GetComponent<PowerUp>();
 		powerUp.power = powerUp.GetComponent<SpriteRenderer>();
 		powerUp.curve = AnimationCurve.Linear(0, 1, 1, 1);
+		AnimationCurve pulse = AnimationCurve.Linear(0, 0.5f, 1, 1);
+		Bomb bomb = Collectible<Bomb>("Bomb", out SpriteRenderer glow);
+		(bomb.bomb, bomb.curve) = (glow, pulse);
+		ExtraLife life = Collectible<ExtraLife>("ExtraLife", out glow);
+		(life.life, life.curve) = (glow, pulse);
+		ShieldCollectible shield = Collectible<ShieldCollectible>("Shield", out glow);
+		(shield.bomb, shield.curve) = (glow, pulse);
+		GameObject blast = GameObject.CreatePrefab("PlayerBomb");
+		blast.AddComponent<CircleCollider2D>();
+		blast.AddComponent<PooledGameobject>();
+		PlayerBomb playerBomb = blast.AddComponent<PlayerBomb>();
+		(playerBomb.curve, playerBomb.radiusFrom, playerBomb.radiusTo, playerBomb.speed, playerBomb.dammage) = (AnimationCurve.Linear(0, 0, 1, 1), 0.5f, 6f, 2f, 50f);
 		List<GameObject> prefabs = new List<GameObject>
 		{
 			Enemy("Enemy_Small", 1, global::Enemy.ExplosionSound.SMALL_EXPLOSION, false), medium, bullet, star, powerUp.gameObject,
+			bomb.gameObject, life.gameObject, shield.gameObject, blast,
 			EventShip("Level_End_Ship_Going", LevelEventShip.Kind.End), EventShip("Level_Continue_Ship_Coming", LevelEventShip.Kind.Continue),
 		};
 		for (int i = 1; i <= 3; i++)
@@ -266,9 +289,15 @@ public static class Scenes
 		{
 			GameObject ship = Obj("Ship_" + i, go);
 			ship.tag = "Player";
+			ship.transform.localPosition = new Vector3((i - 2.5f) * 1.5f, 0, 0);
 			ship.AddComponent<CircleCollider2D>();
 			ShipController controller = ship.AddComponent<ShipController>();
 			GameObject laser = Obj("Laser_Center", ship);
+			laser.tag = "FriendlyBullet";
+			laser.AddComponent<BoxCollider2D>();
+			PlayerBullet beam = laser.AddComponent<PlayerBullet>();
+			(beam.Damage, beam.DestroyUponImpact) = (3f, false);
+			laser.AddComponent<Blade>();
 			Laser weapon = laser.AddComponent<Laser>();
 			weapon.laser = Obj("Ray", laser).AddComponent<LaserRay>();
 			weapon.impact = Obj("Impact", laser).AddComponent<LaserImpact>();
@@ -309,7 +338,7 @@ public static class Scenes
 		handler.bomb.rotationSpeed = 2f;
 		handler.bomb.rotationWidget = Obj("Ring", bomb).AddComponent<UIWidget>();
 		handler.bomb.fader = Transition(Obj("Fader", bomb), null);
-		handler.pause = Button(hud, "Button_Pause", Type.HOME_START);
+		handler.pause = Button(hud, "Button_Pause", Type.INGAME_PAUSE);
 	}
 
 	static T Screen<T>(string name, string background, out GameObject bg, out GameObject title) where T : Component
@@ -400,7 +429,9 @@ public static class Scenes
 		Obj("UnityAdsManager").AddComponent<UnityAdsManager>();
 		Obj("PlayerInputs").AddComponent<PlayerInputs>();
 		Screen("Tutorial").AddComponent<TutoUI>();
-		Screen("Pause").AddComponent<PauseUI>();
+		GameObject pause = Screen("Pause");
+		pause.AddComponent<PauseUI>();
+		Button(pause, "Button_Resume", Type.PAUSE_RESUME);
 		Screen("Ask4Rate").AddComponent<Ask4RatePopup>();
 		Pool();
 		Hud();

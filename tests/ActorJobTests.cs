@@ -6,17 +6,11 @@ using Xunit;
 
 public class ActorJobTests
 {
-	static Collider2D Collider(string tag, float damage = 0f, bool destroyUponImpact = true)
+	static Collider2D Collider(string tag, float damage = 0f)
 	{
 		GameObject go = new GameObject(tag) { tag = tag };
 		go.AddComponent<PooledGameobject>();
-		if (tag == "FriendlyBullet")
-		{
-			PlayerBullet bullet = go.AddComponent<PlayerBullet>();
-			bullet.Damage = damage;
-			bullet.DestroyUponImpact = destroyUponImpact;
-			go.AddComponent<Blade>();
-		}
+		if (tag == "FriendlyBullet") go.AddComponent<PlayerBullet>().Damage = damage;
 		return go.AddComponent<CircleCollider2D>();
 	}
 
@@ -24,7 +18,7 @@ public class ActorJobTests
 	public void EnemiesTakeScaledHitsBlinkAndExplode()
 	{
 		Play.Scene("Game", 1, 0, 3);
-		Play.Wait(0.1f);
+		Play.Wait(2.5f);
 		Enemy enemy = Pool.Instance.GetInstance("Enemy_Medium").GetComponent<Enemy>();
 		Assert.Equal(0.75f, enemy.GetComponent<TimeChildSpawn>().BaseCooldown);
 		Collider2D shot = Collider("FriendlyBullet", 4f);
@@ -33,12 +27,15 @@ public class ActorJobTests
 		Assert.Equal(Color.black, enemy.GetColor());
 		Play.Wait(0.2f);
 		Assert.Equal(Color.white, enemy.GetColor());
+		Play.Wait(0.6f);
+		Assert.NotNull(Play.Find("Enemy_Bullet(Clone)"));
 		ShipSelector.Instance.setShipPower(ShipSelector.Instance.currentSelected, ShipSelector.MAX_POWER);
-		Collider2D blade = Collider("FriendlyBullet", 4f, false);
-		string output = Play.Output(() => enemy.SendMessage("OnTriggerEnter2D", blade));
-		Assert.True(blade.gameObject.activeSelf);
+		Play.Touch(300, 300);
+		string output = Play.Output(() => Host.Contact("Enemy_Medium", "FriendlyBullet"));
+		Assert.True(Squadron.Instance.MainShip.Weapons[0].activeSelf);
 		Assert.Matches("explosion_medium[12]\n", output);
 		Assert.True(enemy.GetComponent<PooledGameobject>().Disposed);
+		Assert.Null(Play.Find("Enemy_Bullet(Clone)"));
 		Assert.Equal(100, Score.Instance.score);
 		Assert.NotNull(Play.Find("PowerUp_Generic(Clone)"));
 		Assert.Contains(Play.Find("Explosion_1(Clone)") ?? Play.Find("Explosion_2(Clone)") ?? Play.Find("Explosion_3(Clone)"), new[] { Play.Find("Explosion_1(Clone)"), Play.Find("Explosion_2(Clone)"), Play.Find("Explosion_3(Clone)") }.Where(e => e != null));
@@ -150,47 +147,35 @@ public class ActorJobTests
 	{
 		Play.Scene("Game");
 		Play.Wait(3f);
-		Collider2D player = Collider("Player");
 		BombButton bomb = InGameUIEventHandler.Instance.bomb;
-		bomb.useBomb();
-		GameObject pickup = new GameObject("Bomb");
-		pickup.AddComponent<PooledGameobject>();
-		Bomb bombPickup = pickup.AddComponent<Bomb>();
-		Assert.Contains("sfx_ingame_newbomb", Play.Output(() => pickup.SendMessage("OnTriggerEnter2D", player)));
+		Play.Tap("BombButton");
+		Pool.Instance.GetInstance("Bomb");
+		Assert.Contains("sfx_ingame_newbomb", Play.Output(() => Host.Contact("Bomb", "Player")));
 		Assert.Equal("Bomb_Button", bomb.GetComponent<UISprite>().spriteName);
 
-		Host.Contact("Ship_2", "EnemyBullet");
+		Host.Contact("Ship_2", "EnemyShip");
 		Assert.False(Squadron.Instance.Ships[1].gameObject.activeSelf);
-		GameObject life = new GameObject("Life");
-		life.AddComponent<PooledGameobject>();
-		life.AddComponent<ExtraLife>();
-		life.SendMessage("OnTriggerEnter2D", player);
+		Pool.Instance.GetInstance("ExtraLife");
+		Host.Contact("ExtraLife", "Player");
 		Assert.True(Squadron.Instance.Ships[1].gameObject.activeSelf);
 
 		PooledGameobject power = Pool.Instance.GetInstance("PowerUp_Generic");
-		power.SendMessage("OnTriggerEnter2D", player);
+		Host.Contact("PowerUp_Generic", "Player");
 		Assert.Equal((0.1f, true), (ShipSelector.Instance.getShipPower(ShipSelector.Instance.currentSelected), power.Disposed));
 
-		GameObject shield = new GameObject("Shield");
-		shield.AddComponent<PooledGameobject>();
-		shield.AddComponent<ShieldCollectible>();
-		shield.SendMessage("OnTriggerEnter2D", player);
+		Pool.Instance.GetInstance("Shield");
+		Host.Contact("Shield", "Player");
 		Assert.True(DebugMode.Instance.Invinciblity && Director.Instance.hasShield && Squadron.Instance.MainShipController.Shield.gameObject.activeSelf);
 		Play.Wait(5.1f);
 		Assert.False(DebugMode.Instance.Invinciblity || Director.Instance.hasShield);
 
-		Drifter star = Drifter("Star", new Vector3(0, 3, 0));
-		star.SendMessage("OnTriggerEnter2D", player);
+		Host.Contact("Star", "Player");
 		Assert.Equal(1, GameManager.Instance.collectedStars);
 
-		GameObject blast = new GameObject("PlayerBomb");
-		blast.AddComponent<PooledGameobject>();
-		CircleCollider2D area = blast.AddComponent<CircleCollider2D>();
-		PlayerBomb playerBomb = blast.AddComponent<PlayerBomb>();
-		playerBomb.curve = AnimationCurve.Linear(0, 0, 1, 1);
-		(playerBomb.radiusFrom, playerBomb.radiusTo, playerBomb.speed, playerBomb.dammage) = (1f, 5f, 2f, 100f);
-		blast.SetActive(false);
-		blast.SetActive(true);
+		Play.Tap("BombButton");
+		GameObject blast = Play.Find("PlayerBomb(Clone)");
+		CircleCollider2D area = blast.GetComponent<CircleCollider2D>();
+		Assert.Equal(Squadron.Instance.MainShipController.transform.position, blast.transform.position);
 		string output = Play.Output(() =>
 		{
 			for (int i = 0; i < 20; i++) blast.SendMessage("OnTriggerEnter2D", Pool.Instance.GetInstance("Enemy_Small").GetComponent<Collider2D>());
@@ -235,26 +220,25 @@ public class ActorJobTests
 	[Fact]
 	public void LasersTakeTheLookOfTheirLevelAndLoopOneSound()
 	{
-		Play.Scene("Home");
-		GameObject go = new GameObject("Laser_Center");
-		Laser laser = go.AddComponent<Laser>();
-		Assert.True(SoundManager.Instance.isMusicPlaying("sfx_ingame_laser1_loop"));
-		laser.laser = new GameObject("Ray").AddComponent<LaserRay>();
-		laser.impact = new GameObject("Impact").AddComponent<LaserImpact>();
-		laser.shoot = new GameObject("Shoot").AddComponent<LaserImpact>();
-		foreach (Component part in new Component[] { laser.laser, laser.impact, laser.shoot })
-			part.gameObject.AddComponent<SpriteRenderer>().material = new Material("laser");
-		laser.setLevel(3);
+		Play.Scene("Game");
+		Play.Wait(2.5f);
+		Laser laser = Squadron.Instance.MainShip.Weapons[0].GetComponent<Laser>();
+		ShipSelector.Instance.setShipPower(0, 3f);
+		Squadron.Instance.updateShipPower();
 		Assert.Equal((1.5f, new Vector3(0.6f, 0.8f, 1)), (laser.laser.LaserWidth, laser.shoot.transform.localScale));
 		Assert.Equal(new Color(0.36f, 0.36f, 0.98f, 1), laser.impact.GetComponent<Renderer>().material.GetColor("_ColorStart"));
-		go.name = "Laser_Left";
+		laser.name = "Laser_Left";
 		laser.setLevel(9);
 		Assert.Equal(1.2f, laser.laser.LaserWidth);
 		Assert.Equal(new Color(0.58f, 0.77f, 0.97f, 1), laser.laser.GetComponent<Renderer>().material.GetColor("_ColorEnd"));
-		go.SetActive(false);
-		Assert.False(SoundManager.Instance.isMusicPlaying("sfx_ingame_laser1_loop"));
-		go.SetActive(true);
-		Assert.Equal(1, SoundManager.Instance.audioSourcesOneShot.Count(s => s.isPlaying && s.clip.name == "sfx_ingame_laser1_loop"));
+		System.Func<int> loops = () => SoundManager.Instance.GetComponents<AudioSource>().Count(s => s.isPlaying && s.clip.name == "sfx_ingame_laser1_loop");
+		Play.Touch(300, 300);
+		Assert.Equal(1, loops());
+		Play.Release();
+		Assert.Equal(0, loops());
+		Play.Touch(300, 300);
+		Play.Wait(0.5f);
+		Assert.Equal(1, loops());
 
 		Laser copy = new GameObject("Laser_Right").AddComponent<Laser>();
 		(copy.laser, copy.shoot, copy.master) = (new GameObject("Ray").AddComponent<LaserRay>(), new GameObject("Shoot").AddComponent<LaserImpact>(), laser);

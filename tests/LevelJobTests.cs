@@ -51,17 +51,59 @@ public class LevelJobTests
 	}
 
 	[Fact]
+	public void TheTouchSteersAndFiresTheMainShipAndATapOnAnIndicatorChangesShip()
+	{
+		Play.Scene("Game");
+		Play.Touch(300, 300);
+		Assert.False(Squadron.Instance.MainShip.Weapons[0].activeSelf);
+		Play.Release();
+		Play.Wait(2.5f);
+		ShipController first = Squadron.Instance.MainShipController;
+		Play.Touch(0, 1000);
+		Assert.Equal((new Vector3(-3, 5, 0), true), (first.transform.position, first.ActiveMode.Weapons[0].activeSelf));
+		Play.Tap("Indicator_3");
+		Assert.Same(first, Squadron.Instance.MainShipController);
+		Play.Release();
+		Assert.False(first.ActiveMode.Weapons[0].activeSelf);
+		string output = Play.Output(() =>
+		{
+			Play.Tap("Indicator_3");
+			Assert.Equal((2, true), (ShipSelector.Instance.currentSelected, Squadron.Instance.MainShipController == Squadron.Instance.Ships[2]));
+			PlayerInputs.Instance.forceMouseDown(true);
+			PlayerLoop.Frame();
+			Assert.True(Squadron.Instance.MainShip.Weapons[0].activeSelf);
+			Play.Touch(300, 500);
+			Play.Release();
+			Assert.False(Squadron.Instance.MainShip.Weapons[0].activeSelf);
+			Play.Wait(12f);
+		});
+		Assert.True(GoodJobUI.Instance.gameObject.activeSelf);
+		Assert.DoesNotContain(".Ilikethisone", output);
+	}
+
+	[Fact]
 	public void PauseResumeFreezeAndUnfreeze()
 	{
 		Play.Scene("Game");
-		Play.Wait(3f);
+		Play.Wait(1f);
+		Play.Tap(Type.INGAME_PAUSE);
 		Director director = Director.Instance;
-		director.PauseGame();
+		Assert.False(director.gamePaused);
+		Play.Wait(2f);
+		Play.Touch(300, 300);
+		Play.Tap(Type.INGAME_PAUSE);
 		float time = director.Time;
 		Play.Wait(1f);
 		Assert.Equal((0f, time, true, false), (Time.timeScale, director.Time, PauseUI.Instance.gameObject.activeSelf, MusicSource.Instance.Source.isPlaying));
-		director.ResumeGame();
-		Assert.Equal((1f, true, false), (Time.timeScale, MusicSource.Instance.Source.isPlaying, director.gamePaused));
+		Assert.False(SoundMaestro.Instance.ambianceSound.isPlaying || Squadron.Instance.MainShip.Weapons[0].activeSelf);
+		Play.Back();
+		Assert.Equal((1f, true, false, false), (Time.timeScale, MusicSource.Instance.Source.isPlaying, director.gamePaused, PauseUI.Instance.gameObject.activeSelf));
+		PlayerLoop.Frame();
+		Assert.True(SoundMaestro.Instance.ambianceSound.isPlaying && Squadron.Instance.MainShip.Weapons[0].activeSelf);
+		Play.Back();
+		Assert.True(director.gamePaused);
+		Play.Tap(Type.PAUSE_RESUME);
+		Assert.False(director.gamePaused);
 		director.FreezeGame();
 		time = director.Time;
 		Play.Wait(1f);
@@ -75,10 +117,7 @@ public class LevelJobTests
 	[Fact]
 	public void ContinueAfterTheVideoRestartAndNextStage()
 	{
-		Play.Scene("Game");
-		Play.Wait(3f);
-		Play.LoseAllShips();
-		Play.Wait(5f);
+		Play.LoseTheLevel();
 		Play.Tap(Type.CONTINUE_YES);
 		Assert.Equal(1, UnityAdsManager.unityAdsRetrys);
 		Assert.False(Director.Instance.isGameEnded);
@@ -87,6 +126,7 @@ public class LevelJobTests
 		Assert.True(Director.Instance.gameStart);
 		Play.Wait(2.5f);
 		Assert.False(Director.Instance.gameStart);
+		Assert.True(PlayerInputs.Instance.Activated);
 		Director.Instance.RestartGame();
 		Assert.Equal(0f, Director.Instance.Time);
 		Director.Instance.NextStage();
@@ -97,10 +137,7 @@ public class LevelJobTests
 	[Fact]
 	public void GameOverRunsItsSequenceThenRetriesOrGoesHome()
 	{
-		Play.Scene("Game");
-		UnityAdsManager.unityAdsRetrys = 1;
-		Play.Wait(3f);
-		string output = Play.Output(() => { Play.LoseAllShips(); Play.Wait(5f); });
+		string output = Play.Output(() => Play.LoseTheLevel(1));
 		Assert.Contains("play music_gameover", output);
 		Assert.Contains("banner 1 shown", output);
 		Assert.True(GameOverUI.Instance.gameObject.activeSelf);
@@ -110,11 +147,7 @@ public class LevelJobTests
 		Assert.Contains("track gameover/retry/1-1-easy", output);
 		Assert.True(Game.Instance.visible);
 		Assert.False(Director.Instance.isGameEnded);
-		Play.Scene("Game");
-		UnityAdsManager.unityAdsRetrys = 1;
-		Play.Wait(3f);
-		Play.LoseAllShips();
-		Play.Wait(5f);
+		Play.LoseTheLevel(1);
 		Assert.Contains("track gameover/back/1-1-easy", Play.Output(Play.Back));
 		Play.Wait(0.1f);
 		Assert.Equal(("Home", LoadingUI.NextScene.Home), (PlayerLoop.LoadedScene, LoadingUI.nextScene));
@@ -123,27 +156,18 @@ public class LevelJobTests
 	[Fact]
 	public void ContinueScreenNoLeadsToGameOverAndBackIsTracked()
 	{
-		Play.Scene("Game");
-		Play.Wait(3f);
-		Play.LoseAllShips();
-		Play.Wait(5f);
+		Play.LoseTheLevel();
 		Assert.True(ContinueAdsUI.Instance.gameObject.activeSelf);
 		Assert.Equal("Quit", Play.Find("Quit").GetComponent<UILabel>().text);
 		Assert.Contains("track video/no/1-1-easy", Play.Output(() => Play.Tap(Type.CONTINUE_NO)));
 		Play.Wait(1.5f);
 		Assert.False(ContinueAdsUI.Instance.gameObject.activeSelf);
 		Assert.True(GameOverUI.Instance.gameObject.activeSelf);
-		Play.Scene("Game");
-		Play.Wait(3f);
-		Play.LoseAllShips();
-		Play.Wait(5f);
+		Play.LoseTheLevel();
 		Assert.Contains("track badjob/back", Play.Output(Play.Back));
 		Play.Wait(1.5f);
 		Assert.True(GameOverUI.Instance.gameObject.activeSelf);
-		Play.Scene("Game");
-		Play.Wait(3f);
-		Play.LoseAllShips();
-		Play.Wait(5f);
+		Play.LoseTheLevel();
 		UnityAdsManager.Instance.UnityAdsResult(UnityEngine.Advertisements.ShowResult.Skipped);
 		Assert.False(ContinueAdsUI.Instance.gameObject.activeSelf);
 		Assert.True(GameOverUI.Instance.buttonRetry.gameObject.activeSelf);

@@ -25,9 +25,25 @@ static class Play
 
 	public static void Wait(float seconds) { PlayerLoop.Run(seconds); }
 
-	public static void Tap(MenuButton.ButtonType type)
+	public static void Tap(MenuButton.ButtonType type) { Tap(type.ToString()); }
+
+	/// <summary>A tap on the shown button of that type, or on the object of that name.</summary>
+	public static void Tap(string name)
 	{
-		Host.Tap(type.ToString());
+		Host.Tap(name);
+		PlayerLoop.Frame();
+	}
+
+	/// <summary>The touch is down at this pixel of the 600 x 1000 screen.</summary>
+	public static void Touch(float x, float y)
+	{
+		Input.Touch(new Vector3(x, y, 0));
+		PlayerLoop.Frame();
+	}
+
+	public static void Release()
+	{
+		Input.Release();
 		PlayerLoop.Frame();
 	}
 
@@ -44,23 +60,35 @@ static class Play
 		return UnityEngine.Object.FindObjectsOfType<Transform>().Select(t => t.gameObject).FirstOrDefault(go => go.name == name);
 	}
 
-	/// <summary>Each of the four ships is hit by an enemy bullet, once the last one's respawn is over.</summary>
+	/// <summary>Each of the four ships is hit by an enemy ship, once the last one's respawn is over.</summary>
 	public static void LoseAllShips()
 	{
 		for (int i = 1; i <= 4; i++)
 		{
-			Host.Contact("Ship_" + i, "EnemyBullet");
+			Host.Contact("Ship_" + i, "EnemyShip");
 			Wait(1.2f);
 		}
 	}
 
-	/// <summary>Runs the level to its end and the good-job screen's buttons.</summary>
+	/// <summary>Plays a level with these continues used, and loses every ship.</summary>
+	public static void LoseTheLevel(int continuesUsed = 0)
+	{
+		Scene("Game");
+		UnityAdsManager.unityAdsRetrys = continuesUsed;
+		Wait(3f);
+		LoseAllShips();
+		Wait(5f);
+	}
+
+	/// <summary>Runs the level to its end and the good-job screen's buttons, the laser downing an enemy and the star picked up on the way.</summary>
 	public static void ToGoodJob()
 	{
 		Scene("Game");
 		Wait(3.5f);
+		Touch(300, 300);
 		Host.Contact("Enemy_Small", "FriendlyBullet");
 		Host.Contact("Star", "Player");
+		Release();
 		Wait(16f);
 	}
 }

@@ -103,6 +103,8 @@ public class SoundAndPoolJobTests
 		Assert.Same(pool._base_gameobjects[0].gameObject, pool.GetBaseGameobject(pool._base_gameobjects[0].name));
 		pool.IncrementStep = 3;
 		PooledGameobject explosion = pool.GetInstance("Explosion_1");
+		pool.GetInstance("Explosion_1");
+		pool.GetInstance("Explosion_1");
 		Assert.Equal(3, Play.Find("Explosion_1").transform.childCount);
 		Play.Wait(0.9f);
 		Assert.False(explosion.Disposed);

@@ -128,16 +128,20 @@ public class UtilityJobTests
 	{
 		Play.Scene("Game");
 		BombButton bomb = InGameUIEventHandler.Instance.bomb;
-		Assert.Equal(("Bomb_Button_Indisponible", false), (bomb.GetComponent<UISprite>().spriteName, bomb.rotationWidget.gameObject.activeSelf));
+		Assert.Equal(("Bomb_Button_Indisponible", false, false), (bomb.GetComponent<UISprite>().spriteName, bomb.rotationWidget.gameObject.activeSelf, bomb.available));
 		Play.Wait(2.5f);
 		Assert.Equal(("Bomb_Button", "Bomb_Button", true), (bomb.GetComponent<UISprite>().spriteName, bomb.GetComponent<UIButton>().normalSprite, bomb.rotationWidget.gameObject.activeSelf));
-		Assert.True(bomb.fader.IsPlayed);
-		bomb.useBomb();
-		Assert.Equal("Bomb_Button_Indisponible", bomb.GetComponent<UIButton>().normalSprite);
+		Assert.True(bomb.fader.IsPlayed && bomb.available);
+		Play.Tap("BombButton");
+		Assert.Equal(("Bomb_Button_Indisponible", false), (bomb.GetComponent<UIButton>().normalSprite, bomb.available));
+		Assert.NotNull(Play.Find("PlayerBomb(Clone)"));
+		Play.Wait(1f);
+		Play.Tap("BombButton");
+		Assert.Null(Play.Find("PlayerBomb(Clone)"));
 		bomb.setEnabled(false);
 		Assert.False(bomb.GetComponent<BoxCollider>().enabled || bomb.GetComponent<TransitionWidget>().IsPlayed);
 		bomb.setActive(true);
-		Assert.True(bomb.GetComponent<BoxCollider>().enabled && bomb.available);
+		Assert.True(bomb.GetComponent<BoxCollider>().enabled);
 	}
 
 	[Fact]

@@ -35,8 +35,17 @@ public class BombButton : MonoBehaviour
 		{
 		get
 			{
-			return true;
+			return _available;
 			}
+		}
+	
+	void OnClick() 
+		{
+		// A tap sets off the player's bomb at the main ship, if one is available.
+		if (!available)
+			return;
+		useBomb();
+		Pool.Instance.GetInstance("PlayerBomb").transform.position = Squadron.Instance.MainShipController.transform.position;
 		}
 	
 	public void setEnabled(bool enabled) 

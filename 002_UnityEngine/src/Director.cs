@@ -140,6 +140,7 @@ public class Director : MonoBehaviour
 		{
 			PauseUI.Instance.show();
 			MusicSource.Instance.PauseDefaultMusic();
+			SoundMaestro.Instance.StopSoundAmbience();
 		}
 		this.gamePaused = true;
 	}
@@ -153,6 +154,7 @@ public class Director : MonoBehaviour
 			InGameUIEventHandler.Instance.setActive(true);
 			InGameUIEventHandler.Instance.pause.show();
 			MusicSource.Instance.ResumeDefaultMusic();
+			SoundMaestro.Instance.PlaySoundAmbiance();
 		}
 		this.gamePaused = false;
 	}
@@ -319,6 +321,10 @@ public class Director : MonoBehaviour
 		InGameUIEventHandler.Instance.bomb.addBomb(true);
 		ShipSelector.Instance.setActive(true);
 		ShipSelector.Instance.lockCollider.SetActive(false);
+		// The player takes the controls: the touch, the ship selection and the HUD.
+		this.UnfreezeGame();
+		InGameUIEventHandler.Instance.setActive(true);
+		SoundMaestro.Instance.PlaySoundAmbiance();
 		if (!this._continueGame)
 		{
 			if (!GameManager.Instance.isBossLevel())
@@ -343,6 +349,7 @@ public class Director : MonoBehaviour
 		this.isGameEnded = true;
 		this.forceActiveState();
 		Score.Instance.EndChain();
+		SoundMaestro.Instance.StopSoundAmbience();
 		ShipSelector.Instance.lockCollider.SetActive(true);
 		// Finishing planet 1, zone 0 sets the first-level flag that the tutorial check reads.
 		if (GameManager.selectedPlanet == 1 && GameManager.selectedZone == 0)

@@ -8,6 +8,8 @@ public class InGameUIEventHandler : MonoBehaviour
 
 	private static InGameUIEventHandler _instance;
 
+	private bool _active;
+
 	public static InGameUIEventHandler Instance
 	{
 		get { return _instance; }
@@ -21,8 +23,34 @@ public class InGameUIEventHandler : MonoBehaviour
 		_instance = this;
 	}
 
+	/// <summary>Back pauses the game while the HUD takes taps, and resumes it from the pause panel.</summary>
+	private void Update()
+	{
+		if (!Input.GetKeyDown(KeyCode.Escape) || !_active || Director.Instance.isGameEnded)
+		{
+			return;
+		}
+		if (Director.Instance.gamePaused)
+		{
+			PauseUI.Instance.resume();
+		}
+		else
+		{
+			Director.Instance.PauseGame();
+		}
+	}
+
+	public void clickHandler(MenuButton button)
+	{
+		if (button.type == MenuButton.ButtonType.INGAME_PAUSE)
+		{
+			Director.Instance.PauseGame();
+		}
+	}
+
 	public void setActive(bool active)
 	{
+		_active = active;
 		bomb.setActive(active);
 		pause.setActive(active);
 	}

@@ -1,6 +1,6 @@
 using UnityEngine;
 
-/// <summary>Turns touches into the position the squadron follows.</summary>
+/// <summary>The touched point in the world, which the main ship follows; null once forgotten.</summary>
 public class InputInterpreter
 {
 	public Vector2? MousePosition { get; set; }

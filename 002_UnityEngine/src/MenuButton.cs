@@ -27,7 +27,9 @@ public class MenuButton : MonoBehaviour
 		GAMEOVER_RETRY,
 		GAMEOVER_HOME,
 		CONTINUE_YES,
-		CONTINUE_NO
+		CONTINUE_NO,
+		INGAME_PAUSE,
+		PAUSE_RESUME
 	}
 
 	public ButtonType type;

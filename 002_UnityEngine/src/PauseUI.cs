@@ -1,6 +1,6 @@
 using UnityEngine;
 
-/// <summary>An in-game panel; it starts hidden.</summary>
+/// <summary>The in-game pause panel; it starts hidden, and its resume button (or Back) hides it and resumes the game.</summary>
 public class PauseUI : MonoBehaviour
 {
 	private static PauseUI _instance;
@@ -19,5 +19,19 @@ public class PauseUI : MonoBehaviour
 	public void show()
 	{
 		gameObject.SetActive(true);
+	}
+
+	public void clickHandler(MenuButton button)
+	{
+		if (button.type == MenuButton.ButtonType.PAUSE_RESUME)
+		{
+			resume();
+		}
+	}
+
+	public void resume()
+	{
+		gameObject.SetActive(false);
+		Director.Instance.ResumeGame();
 	}
 }

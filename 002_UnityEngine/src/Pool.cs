@@ -99,7 +99,7 @@ public class Pool : CachedMonoBehaviour
 		}
 		if (pooledGameobject == null)
 		{
-			// When no object is free, IncrementStep clones are added and the last one is used. An
+			// When no object is free, IncrementStep clones are added, disposed, and the last one is used. An
 			// IncrementStep of 0 returns null and makes Initialize throw.
 			pooledGameobject = this.ExtendPool(index, this.IncrementStep);
 		}
@@ -125,6 +125,7 @@ public class Pool : CachedMonoBehaviour
 			pooledGameobject = UnityEngine.Object.Instantiate<PooledGameobject>(this._base_gameobjects[p_pool_index]);
 			pooledGameobject.transform.parent = this._gameobject_folders[p_pool_index].transform;
 			this._pools[p_pool_index].Add(pooledGameobject);
+			pooledGameobject.Dispose();
 		}
 		return pooledGameobject;
 	}

@@ -5,6 +5,11 @@ public class ShipIndicator : MonoBehaviour
 {
 	public const float LOST_ALPHA = 0.3f;
 
+	private void OnClick()
+	{
+		ShipSelector.Instance.select(this);
+	}
+
 	/// <summary>The ship is back: its indicator comes in, animated or at once.</summary>
 	public void release(bool anim)
 	{

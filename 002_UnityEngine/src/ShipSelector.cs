@@ -83,6 +83,18 @@ public class ShipSelector : MonoBehaviour
 		_enabled = enabled;
 	}
 
+	/// <summary>A tap on a ship's indicator, while the panel is enabled, makes that ship the one the player steers.</summary>
+	public void select(ShipIndicator indicator)
+	{
+		int ship = System.Array.IndexOf(indicators, indicator);
+		if (!_enabled || ship == currentSelected || !Squadron.Instance.Ships[ship].gameObject.activeSelf)
+		{
+			return;
+		}
+		Squadron.Instance.SetActiveShip(ship);
+		Director.Instance.shipChanged();
+	}
+
 	public void setActive(bool active)
 	{
 		foreach (ShipIndicator indicator in indicators)

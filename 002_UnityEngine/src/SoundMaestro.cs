@@ -34,7 +34,9 @@ public class SoundMaestro : MonoBehaviour
         if (!PrefManager.soundEnabled)
             return;
 
-        if (ambianceSound == null)
+        // A stopped source may have been handed another clip since, so the ambiance is asked for
+        // again then.
+        if (ambianceSound == null || ambianceSound.clip.name != "sfx_ingame_ambiance_loop")
             ambianceSound = SoundManager.Instance.PlaySound("sfx_ingame_ambiance_loop");
         else
             ambianceSound.Play();

@@ -72,6 +72,7 @@ public class Squadron : MonoBehaviour
 			return;
 		}
 		Ships[index].gameObject.SetActive(true);
+		MainShip.DisableWeapons();
 		MainShipController = Ships[index];
 		ShipSelector.Instance.currentSelected = index;
 	}
@@ -87,12 +88,12 @@ public class Squadron : MonoBehaviour
 		updateShipPower();
 	}
 
-	/// <summary>Each ship's lasers take the level of its power.</summary>
+	/// <summary>Each ship's lasers take the level of its power, firing or not.</summary>
 	public void updateShipPower()
 	{
 		for (int i = 0; i < Ships.Count; i++)
 		{
-			foreach (Laser laser in Ships[i].GetComponentsInChildren<Laser>())
+			foreach (Laser laser in Ships[i].GetComponentsInChildren<Laser>(true))
 			{
 				laser.setLevel((int)ShipSelector.Instance.getShipPower(i));
 			}
@@ -160,8 +161,10 @@ public class Squadron : MonoBehaviour
 				SetActiveShip(next);
 				Respawn.respawn();
 			}
+			return;
 		}
-		else if (UnityAdsManager.unityAdsRetrys < MAX_CONTINUES)
+		SoundMaestro.Instance.StopSoundAmbience();
+		if (UnityAdsManager.unityAdsRetrys < MAX_CONTINUES)
 		{
 			ContinueAdsUI.Instance.showContinue();
 		}

@@ -70,6 +70,13 @@ namespace UnityEngine
 	{
 		public float aspect { get; set; } = 1f;
 		public float orthographicSize { get; set; } = 5f;
+		/// <summary>The screen is this many pixels high, and as wide as the aspect makes it.</summary>
+		public const float PixelHeight = 1000f;
+
+		public Vector3 ScreenToWorldPoint(Vector3 position)
+		{
+			return transform.position + new Vector3((position.x / (PixelHeight * aspect) - 0.5f) * 2f * orthographicSize * aspect, (position.y / PixelHeight - 0.5f) * 2f * orthographicSize, 0);
+		}
 
 		/// <summary>The first enabled camera tagged MainCamera.</summary>
 		public static Camera main

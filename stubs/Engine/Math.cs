@@ -76,6 +76,11 @@ namespace UnityEngine
 	{
 		public Vector3 center, size;
 		public Bounds(Vector3 center, Vector3 size) { this.center = center; this.size = size; }
+		public Vector3 ClosestPoint(Vector3 point)
+		{
+			Vector3 min = center - size * 0.5f, max = center + size * 0.5f;
+			return new Vector3(Math.Max(min.x, Math.Min(max.x, point.x)), Math.Max(min.y, Math.Min(max.y, point.y)), Math.Max(min.z, Math.Min(max.z, point.z)));
+		}
 	}
 
 	public struct Keyframe

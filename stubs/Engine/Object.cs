@@ -149,18 +149,20 @@ namespace UnityEngine
 
 		public T GetComponentInChildren<T>() { return GetComponentsInChildren<T>().FirstOrDefault(); }
 
-		public T[] GetComponentsInChildren<T>()
+		public T[] GetComponentsInChildren<T>() { return GetComponentsInChildren<T>(false); }
+
+		public T[] GetComponentsInChildren<T>(bool includeInactive)
 		{
 			List<T> found = new List<T>();
-			Collect(found);
+			Collect(found, includeInactive);
 			return found.ToArray();
 		}
 
-		void Collect<T>(List<T> found)
+		void Collect<T>(List<T> found, bool includeInactive)
 		{
-			if (!_activeSelf) return;
+			if (!_activeSelf && !includeInactive) return;
 			found.AddRange(_components.OfType<T>());
-			foreach (Transform child in transform._children) child.gameObject.Collect(found);
+			foreach (Transform child in transform._children) child.gameObject.Collect(found, includeInactive);
 		}
 
 		public static GameObject Find(string name)
@@ -208,6 +210,7 @@ namespace UnityEngine
 		public T[] GetComponents<T>() { return _gameObject.GetComponents<T>(); }
 		public T GetComponentInChildren<T>() { return _gameObject.GetComponentInChildren<T>(); }
 		public T[] GetComponentsInChildren<T>() { return _gameObject.GetComponentsInChildren<T>(); }
+		public T[] GetComponentsInChildren<T>(bool includeInactive) { return _gameObject.GetComponentsInChildren<T>(includeInactive); }
 		public void SendMessage(string methodName, object value) { _gameObject.SendMessage(methodName, value); }
 		public void SendMessageUpwards(string methodName, object value, SendMessageOptions options)
 		{

@@ -60,6 +60,7 @@ namespace UnityEngine
 			_fixedAccum = 0;
 			Time.Reset();
 			Input._pressed.Clear();
+			Input._touch = null;
 			GUILayout._clicks.Clear();
 		}
 

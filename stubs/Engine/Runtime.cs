@@ -42,9 +42,15 @@ namespace UnityEngine
 	public static class Input
 	{
 		internal static readonly HashSet<KeyCode> _pressed = new HashSet<KeyCode>();
+		internal static Vector3? _touch;
 		/// <summary>Host side: the key reads as pressed down during the next frame.</summary>
 		public static void PressKey(KeyCode key) { _pressed.Add(key); }
+		/// <summary>Host side: the touch is down at this screen point (pixels from the bottom left) until Release.</summary>
+		public static void Touch(Vector3 screenPoint) { _touch = screenPoint; }
+		public static void Release() { _touch = null; }
 		public static bool GetKeyDown(KeyCode key) { return _pressed.Contains(key); }
+		public static bool GetMouseButton(int button) { return button == 0 && _touch != null; }
+		public static Vector3 mousePosition { get { return _touch ?? Vector3.zero; } }
 	}
 
 	public static class Debug
