@@ -20,7 +20,7 @@ static class Program
 			return 0;
 		}
 		Scenes.Register();
-		for (int i = 0; i < args.Length; i++)
+		for (int i = 0; i < args.Length && !PlayerLoop.Quitted; i++)
 		{
 			string[] step = args[i].Split(':');
 			Console.WriteLine("> " + args[i] + (step[0] == "game" ? " " + string.Join(" ", args.Skip(i + 1).Take(3)) : ""));

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 using Type = MenuButton.ButtonType;
 
@@ -117,17 +118,44 @@ public static class Scenes
 		return go.AddComponent<T>();
 	}
 
+	/// <summary>One button of that type per name, in order.</summary>
+	static MenuButton[] Buttons(MenuStage stage, Type type, params string[] names)
+	{
+		return System.Array.ConvertAll(names, name => Button(stage.gameObject, "Button_" + name, type));
+	}
+
+	static void Ask4Rate()
+	{
+		GameObject popup = Screen("Ask4Rate");
+		Transition(popup, popup);
+		popup.AddComponent<Ask4RatePopup>();
+		Button(popup, "Button_Rate", Type.RATE_YES);
+		Button(popup, "Button_Later", Type.RATE_LATER);
+	}
+
 	static void Home()
 	{
 		Common();
 		Obj("Camera").AddComponent<Camera>().tag = "MainCamera";
-		Stage<SettingsUI>("Settings");
-		Stage<WorldSelectUI>("WorldSelect");
-		Stage<LevelSelectUI>("LevelSelect");
-		Stage<QuitUI>("Quit");
-		Screen("Ask4Rate").AddComponent<Ask4RatePopup>();
+		SettingsUI settings = Stage<SettingsUI>("Settings");
+		Buttons(settings, Type.SETTINGS_SOUND, "Sound");
+		Buttons(settings, Type.SETTINGS_MUSIC, "Music");
+		Buttons(settings, Type.SETTINGS_RESTORE, "Restore");
+		Buttons(settings, Type.SETTINGS_REMOVEADS, "RemoveAds");
+		GameObject popup = Screen("RemoveAds");
+		Transition(popup, popup);
+		settings.removeAdsPopup = popup.AddComponent<RemoveAdsPopup>();
+		settings.removeAdsPopup.fader = Transition(Obj("Fader", popup), null);
+		settings.removeAdsPopup.buttonOk = Button(popup, "Button_Ok", Type.OK);
+		WorldSelectUI world = Stage<WorldSelectUI>("WorldSelect");
+		world.planets = Buttons(world, Type.WORLD_PLANET, "Planet_1", "Planet_2", "Planet_3");
+		LevelSelectUI level = Stage<LevelSelectUI>("LevelSelect");
+		level.zones = Buttons(level, Type.LEVEL_ZONE, Enumerable.Range(1, GameManager.ZONES).Select(zone => "Zone_" + zone).ToArray());
+		level.hardnesses = Buttons(level, Type.LEVEL_HARDNESS, GameManager.HARDNESS);
+		Buttons(Stage<QuitUI>("Quit"), Type.QUIT_YES, "Yes");
+		Ask4Rate();
 
-		GameObject popup = Screen("SocialPopup");
+		popup = Screen("SocialPopup");
 		Transition(popup, popup);
 		SocialPopup social = popup.AddComponent<SocialPopup>();
 		social.fader = Transition(Obj("Fader", popup), null);
@@ -144,11 +172,9 @@ public static class Scenes
 		Transition(home, home);
 		GameObject title = Obj("Title", home);
 		title.AddComponent<UITexture>();
-		title.AddComponent<UISprite>();
 		Transition(title, home, "onMenuFinish", 1f);
 		GameObject subtitle = Obj("Subtitle", home);
 		subtitle.AddComponent<UITexture>();
-		subtitle.AddComponent<UISprite>();
 		Transition(subtitle, null, null, 1f);
 		HomeUI ui = home.AddComponent<HomeUI>();
 		ui.title = title;
@@ -156,6 +182,11 @@ public static class Scenes
 		ui.socialPopup = social;
 		ui.buttonStart = Button(home, "Button_Start", Type.HOME_START);
 		ui.buttonMoreGames = Button(home, "Button_MoreGames", Type.HOME_MOREGAMES);
+		foreach (MenuButton sliding in new[] { ui.buttonStart, ui.buttonMoreGames })
+		{
+			TweenPosition buttonSlide = sliding.gameObject.AddComponent<TweenPosition>();
+			(buttonSlide.from, buttonSlide.duration, buttonSlide.enabled) = (new Vector3(-4, 0, 0), 0.3f, false);
+		}
 		ui.buttonSettings = Button(home, "Button_Settings", Type.HOME_SETTINGS);
 		ui.buttonSocial = Button(home, "Button_Social", Type.HOME_SOCIAL);
 		ui.buttonFB = Button(home, "Button_Facebook", Type.HOME_FACEBOOK);
@@ -432,7 +463,7 @@ public static class Scenes
 		GameObject pause = Screen("Pause");
 		pause.AddComponent<PauseUI>();
 		Button(pause, "Button_Resume", Type.PAUSE_RESUME);
-		Screen("Ask4Rate").AddComponent<Ask4RatePopup>();
+		Ask4Rate();
 		Pool();
 		Hud();
 		Squadron();

@@ -182,7 +182,7 @@ public class LevelJobTests
 		Assert.Equal("Good job!", screen.title.GetComponent<UILabel>().text);
 		Assert.Equal(("Planet 1 - Zone 1", "- Easy -"), (screen.level.GetComponent<UILabel>().text, screen.hardness.GetComponent<UILabel>().text));
 		Assert.Equal("0000000100", screen.score.text);
-		Assert.False(screen.best.gameObject.activeSelf);
+		Assert.True(screen.best.gameObject.activeSelf);
 		Assert.Equal(new[] { 1f, 0.2f, 0.2f }, System.Array.ConvertAll(GoodJobUI.Instance.stars.stars, s => s.GetComponent<UIWidget>().alpha));
 		Assert.Equal(0f, Time.timeScale);
 		Assert.Contains("track goodjob/continue/1-1-easy", Play.Output(() => Play.Tap(Type.GOODJOB_CONTINUE)));
@@ -195,7 +195,7 @@ public class LevelJobTests
 		Play.Tap(Type.GOODJOB_CONTINUE);
 		Assert.Equal(("Home", LoadingUI.NextScene.Level), (PlayerLoop.LoadedScene, LoadingUI.nextScene));
 		Play.Wait(0.1f);
-		Assert.True(WorldSelectUI.Instance.activated && LevelSelectUI.Instance.activated);
+		Assert.True(!WorldSelectUI.Instance.activated && LevelSelectUI.Instance.activated);
 		Assert.Equal((1, 0, 1), (GameManager.selectedPlanet, GameManager.selectedZone, GameManager.selectedHardness));
 		Assert.Empty(PlayerLoop.Errors);
 

@@ -44,7 +44,7 @@ public class MenuJobTests
 		Assert.Contains("track home/moregames", output);
 		Assert.Contains("[device] more games", output);
 		Assert.Contains("open URL https://www.facebook.com/FACEBOOK_PAGE_ID", output);
-		Assert.Contains("share 'Share Sky Shooter 1945' (Sky Shooter 1945): I'm playing Sky Shooter 1945! Get it here: https://play.google.com/store/apps/details?id=", output);
+		Assert.Contains("share 'Share Sky Shooter' (Sky Shooter): I'm playing Sky Shooter! Get it here: https://play.google.com/store/apps/details?id=", output);
 		Assert.Contains("track home/newsletter", output);
 		Assert.Contains("open URL https://play.google.com/store/apps/details?id=", output);
 		foreach (string id in new[] { "MoreGames", "Social", "Share", "Newsletter" }) Assert.Contains("." + id + "\n", output);
@@ -55,23 +55,111 @@ public class MenuJobTests
 	}
 
 	[Fact]
-	public void BackGoesToTheQuitStageAndTheThirdLaunchAsksForARating()
+	public void BackFromEachStageReturnsToTheOneBeforeItAndQuitEndsTheGame()
+	{
+		Play.Scene("Home");
+		PrefManager.isFirstGame = false;
+		Play.Wait(2f);
+		Transform start = HomeUI.Instance.buttonStart.transform;
+		Play.Tap(Type.HOME_SETTINGS);
+		Play.Wait(1f);
+		Assert.Equal(new Vector3(4, 0, 0), start.localPosition);
+		Play.Back();
+		Play.Wait(1.5f);
+		Assert.True(HomeUI.Instance.activated && !SettingsUI.Instance.gameObject.activeSelf);
+		Play.Tap(Type.HOME_START);
+		Play.Wait(1f);
+		Play.Tap("Button_Planet_2");
+		Play.Wait(1f);
+		Assert.True(LevelSelectUI.Instance.activated && !WorldSelectUI.Instance.gameObject.activeSelf);
+		Play.Back();
+		Play.Wait(1f);
+		Assert.True(WorldSelectUI.Instance.activated && !LevelSelectUI.Instance.gameObject.activeSelf);
+		Play.Back();
+		Play.Wait(1f);
+		Assert.True(HomeUI.Instance.activated && !WorldSelectUI.Instance.gameObject.activeSelf);
+		Play.Tap(Type.HOME_SETTINGS);
+		Play.Wait(1f);
+		Assert.Equal(new Vector3(-4, 0, 0), start.localPosition);
+		Play.Back();
+		Play.Wait(1.5f);
+		Assert.Contains("track home/back", Play.Output(Play.Back));
+		Play.Wait(1f);
+		Assert.True(QuitUI.Instance.activated && !HomeUI.Instance.gameObject.activeSelf);
+		Play.Back();
+		Play.Wait(1f);
+		Assert.True(HomeUI.Instance.activated && !QuitUI.Instance.gameObject.activeSelf);
+		Play.Back();
+		Play.Wait(1f);
+		Assert.Contains("[engine] quit", Play.Output(() => Play.Tap(Type.QUIT_YES)));
+		Assert.True(PlayerLoop.Quitted);
+	}
+
+	[Fact]
+	public void SettingsSwitchSoundAndMusicRestoreAndOpenTheRemoveAdsPopup()
 	{
 		Play.Scene("Home");
 		Play.Wait(2f);
-		Assert.Contains("track home/back", Play.Output(Play.Back));
+		Play.Tap(Type.HOME_SETTINGS);
 		Play.Wait(1f);
-		Assert.True(QuitUI.Instance.activated);
-		Assert.False(HomeUI.Instance.gameObject.activeSelf);
+		Play.Tap(Type.SETTINGS_MUSIC);
+		Assert.False(PrefManager.musicEnabled || SoundManager.Instance.isMusicPlaying("music_menu"));
+		Assert.Contains("play music_menu", Play.Output(() => Play.Tap(Type.SETTINGS_MUSIC)));
+		Assert.DoesNotContain("sfx_menu_click", Play.Output(() => Play.Tap(Type.SETTINGS_SOUND)));
+		Assert.False(PrefManager.soundEnabled);
+		Assert.Contains("restore purchases", Play.Output(() => Play.Tap(Type.SETTINGS_RESTORE)));
+		Play.Tap(Type.SETTINGS_REMOVEADS);
+		Assert.False(SettingsUI.Instance.activated);
+		Play.Wait(0.5f);
+		Play.Tap(Type.OK);
+		Play.Wait(0.5f);
+		Assert.True(SettingsUI.Instance.activated && !SettingsUI.Instance.removeAdsPopup.gameObject.activeSelf);
+		Play.Tap(Type.SETTINGS_REMOVEADS);
+		Play.Wait(0.5f);
+		Assert.Contains("track home/removeads/back", Play.Output(Play.Back));
+	}
 
+	[Fact]
+	public void LevelSelectionStartsAnUnlockedZoneAndRefusesALockedOne()
+	{
+		Play.Scene("Home");
+		PrefManager.isFirstGame = false;
+		Play.Wait(2f);
+		Play.Tap(Type.HOME_START);
+		Play.Wait(1f);
+		Play.Tap("Button_Planet_1");
+		Play.Wait(1f);
+		Play.Tap("Button_Hard");
+		Play.Tap("Button_Zone_2");
+		Assert.Equal(("Home", 0), (PlayerLoop.LoadedScene, GameManager.selectedZone));
+		PrefManager.unlockZone(1, 1, 2);
+		Play.Tap("Button_Zone_2");
+		Assert.Equal(("Game", 1, 1, 2), (PlayerLoop.LoadedScene, GameManager.selectedPlanet, GameManager.selectedZone, GameManager.selectedHardness));
+	}
+
+	[Fact]
+	public void TheRatingPromptIsAnsweredOrPutOffAndGivesTheInputBack()
+	{
+		Play.Scene("Home");
 		PrefManager.showAsk4RateAtLaunch();
 		PrefManager.showAsk4RateAtLaunch();
 		GameManager.ask4RateOnce = true;
 		PlayerLoop.LoadScene("Home");
 		Play.Wait(2f);
 		Assert.True(Ask4RatePopup.Instance.gameObject.activeSelf);
-		Assert.False(HomeUI.Instance.activated);
-		Assert.False(GameManager.ask4RateOnce);
+		Assert.False(HomeUI.Instance.activated || GameManager.ask4RateOnce);
+		Assert.Contains("open URL https://play.google.com/store/apps/details?id=", Play.Output(() => Play.Tap(Type.RATE_YES)));
+		Play.Wait(0.5f);
+		Assert.True(HomeUI.Instance.activated && !Ask4RatePopup.Instance.gameObject.activeSelf);
+
+		Play.ToGoodJob();
+		for (int i = 0; i < 4; i++) GoodJobUI.Instance.testAsk4Rate();
+		Assert.True(Ask4RatePopup.Instance.gameObject.activeSelf);
+		Play.Wait(0.5f);
+		Play.Tap(Type.RATE_LATER);
+		Play.Wait(0.5f);
+		Play.Tap(Type.GOODJOB_HOME);
+		Assert.Equal("Home", PlayerLoop.LoadedScene);
 	}
 
 	[Fact]
@@ -119,32 +207,5 @@ public class MenuJobTests
 		Assert.True(InAppManager.adsRemoved);
 		InAppManager.Instance.restoreInApp();
 		Assert.True(InAppManager.adsRemoved);
-	}
-
-	[Fact]
-	public void RemoveAdsPopupComesInAndHandsBackToSettings()
-	{
-		Play.Scene("Home");
-		GameObject go = new GameObject("RemoveAds");
-		go.AddComponent<UIWidget>();
-		go.AddComponent<TransitionWidget>().eventReceiver = go;
-		GameObject ok = new GameObject("Button_Ok");
-		ok.transform.parent = go.transform;
-		ok.AddComponent<TransitionWidget>();
-		RemoveAdsPopup popup = go.AddComponent<RemoveAdsPopup>();
-		popup.fader = new GameObject("Fader").AddComponent<TransitionWidget>();
-		popup.buttonOk = ok.AddComponent<MenuButton>();
-		popup.buttonOk.type = Type.OK;
-		go.SendMessage("Awake");
-		Assert.False(go.activeSelf);
-		popup.show();
-		Play.Wait(0.1f);
-		Play.Tap(Type.OK);
-		Play.Wait(0.1f);
-		Assert.False(go.activeSelf);
-		Assert.True(SettingsUI.Instance.activated);
-		popup.show();
-		Play.Wait(0.1f);
-		Assert.Contains("track home/removeads/back", Play.Output(Play.Back));
 	}
 }

@@ -174,7 +174,7 @@ public class UtilityJobTests
 		Assert.Equal(new Vector3(1, 2, 150), saucer.transform.position);
 		Assert.Equal(-0.05f * 50, saucer.transform.eulerAngles.y, 2);
 		Assert.Equal((0.5f, 2f), (halo.GetComponent<SpriteRenderer>().color.r, halo.transform.localScale.x), new PairComparer());
-		Assert.Equal("Sky Shooter ", promo.GetComponent<UILabel>().text);
+		Assert.Equal("Sky Shooter", promo.GetComponent<UILabel>().text);
 		Assert.Same(LevelPrefabs.Instance.PrefabPlaneModel, Play.Find("LevelPrefabs").GetComponent<LevelPrefabs>().PrefabPlaneModel);
 		GameManager.Instance.collectStar();
 		GameManager.Instance.collectStar();

@@ -20,6 +20,7 @@ public class GoodJobUI : MonoBehaviour {
     public MenuButton buttonHome;
 
     private bool _activated;
+    private int _best;
     private TweenPosition _titlePos;
     private TweenAlpha _titleAlpha;
     private TransitionWidget _titleTransition;
@@ -58,6 +59,8 @@ public class GoodJobUI : MonoBehaviour {
 
     public void showGoodJob() {
         gameObject.SetActive(true);
+        // The best before this run, read before the level's end saves the new score.
+        _best = PrefManager.getZoneScore(GameManager.selectedPlanet, GameManager.selectedZone, GameManager.selectedHardness);
 
         if (GameManager.Instance.isBossLevel()) {
             title.GetComponent<UILabel>().text = TextManager.translate["res_congratulations"];
@@ -98,10 +101,8 @@ public class GoodJobUI : MonoBehaviour {
         buttonContinue.show();
         buttonHome.show(0.1f);
 
-        int zScore = PrefManager.getZoneScore(GameManager.selectedPlanet, GameManager.selectedZone, GameManager.selectedHardness);
-
-        // Shown only when the score beats the saved zone score. An equal score hides it.
-        best.gameObject.SetActive((Score.Instance.score > zScore));
+        // Shown only when the score beats the best saved before this run. An equal score hides it.
+        best.gameObject.SetActive((Score.Instance.score > _best));
     }
     public void hide() {
         // The delays are cleared so leaving starts at once, unlike the delayed entry.

@@ -196,9 +196,9 @@ public class HomeUI : MenuStage
 		GameManager.selectedPlanet = 1;
 		GameManager.selectedZone = 0;
 		_transition.SetToEnd();
-		title.GetComponent<UISprite>().alpha = 1;
+		title.GetComponent<UITexture>().alpha = 1;
 		title.GetComponent<TransitionWidget>().SetToEnd();
-		subtitle.GetComponent<UISprite>().alpha = 1;
+		subtitle.GetComponent<UITexture>().alpha = 1;
 		subtitle.GetComponent<TransitionWidget>().SetToEnd();
 		buttonStart.forceToEnd();
 		buttonMoreGames.forceToEnd();

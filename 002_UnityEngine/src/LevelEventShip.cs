@@ -3,9 +3,9 @@ using UnityEngine;
 
 /// <summary>
 /// The ship of a level's end (Level_End_Ship_Going) or of a continue (Level_Continue_Ship_Coming).
-/// The end ship marks the end event at once, and once it has flown the squadron out it ends the
-/// level and shows the good-job screen. The continue ship brings the squadron back, then the level
-/// goes on.
+/// The end ship marks the end event at once, and once it has flown the squadron out it shows the
+/// good-job screen (which first reads the best saved so far) and ends the level. The continue ship
+/// brings the squadron back, then the level goes on.
 /// </summary>
 public class LevelEventShip : MonoBehaviour
 {
@@ -32,8 +32,8 @@ public class LevelEventShip : MonoBehaviour
 		yield return new WaitForSeconds(FlightDuration);
 		if (kind == Kind.End)
 		{
-			Director.Instance.endGame();
 			GoodJobUI.Instance.showGoodJob();
+			Director.Instance.endGame();
 		}
 		else
 		{

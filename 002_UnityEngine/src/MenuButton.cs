@@ -29,7 +29,17 @@ public class MenuButton : MonoBehaviour
 		CONTINUE_YES,
 		CONTINUE_NO,
 		INGAME_PAUSE,
-		PAUSE_RESUME
+		PAUSE_RESUME,
+		SETTINGS_SOUND,
+		SETTINGS_MUSIC,
+		SETTINGS_RESTORE,
+		SETTINGS_REMOVEADS,
+		WORLD_PLANET,
+		LEVEL_ZONE,
+		LEVEL_HARDNESS,
+		QUIT_YES,
+		RATE_YES,
+		RATE_LATER
 	}
 
 	public ButtonType type;
@@ -39,6 +49,7 @@ public class MenuButton : MonoBehaviour
 	public bool EndPositionAtStart;
 
 	private bool _active = true;
+	private Vector3? _start;
 
 	private TransitionWidget transition
 	{
@@ -67,6 +78,10 @@ public class MenuButton : MonoBehaviour
 	{
 		gameObject.SetActive(true);
 		setDelay(delay);
+		if (_start != null)
+		{
+			GetComponent<TweenPosition>().from = _start.Value;
+		}
 		transition.ComeIn();
 	}
 
@@ -75,9 +90,16 @@ public class MenuButton : MonoBehaviour
 		hide(0f);
 	}
 
+	/// <summary>A sliding button slides on past its shown place, as far as it came in, or back to its start.</summary>
 	public void hide(float delay)
 	{
 		setDelay(delay);
+		TweenPosition slide = GetComponent<TweenPosition>();
+		if (slide != null)
+		{
+			_start = _start ?? slide.from;
+			slide.from = EndPositionAtStart ? _start.Value : slide.to * 2f - _start.Value;
+		}
 		transition.Leave();
 	}
 

@@ -70,7 +70,7 @@ public class MenuStage : MonoBehaviour
 	}
 
 	/// <summary>Shown at once, as when coming back from a game to level selection.</summary>
-	public void showForLevels()
+	public virtual void showForLevels()
 	{
 		gameObject.SetActive(true);
 		_transition.SetToEnd();

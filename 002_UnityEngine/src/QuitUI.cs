@@ -1,4 +1,6 @@
-/// <summary>A menu stage of the Home scene; it starts hidden.</summary>
+using UnityEngine;
+
+/// <summary>The quit stage of the Home scene; it starts hidden. Confirming quits the game; Back returns to Home.</summary>
 public class QuitUI : MenuStage
 {
 	private static QuitUI _instance;
@@ -13,5 +15,20 @@ public class QuitUI : MenuStage
 		_instance = this;
 		base.Awake();
 		gameObject.SetActive(false);
+	}
+
+	public override void clickHandler(MenuButton button)
+	{
+		if (_activated && button.type == MenuButton.ButtonType.QUIT_YES)
+		{
+			Application.Quit();
+		}
+	}
+
+	public override void back()
+	{
+		base.back();
+		nextStage(true, false);
+		HomeUI.Instance.previousStage(true, true);
 	}
 }

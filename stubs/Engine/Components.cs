@@ -98,7 +98,7 @@ namespace UnityEngine
 		}
 	}
 
-	/// <summary>Plays nothing: it knows its clip, settings and whether it plays, and logs each play.</summary>
+	/// <summary>Plays nothing: it knows its clip, settings and whether it plays, and logs each play and stop.</summary>
 	public class AudioSource : Behaviour
 	{
 		public AudioClip clip { get; set; }
@@ -115,7 +115,11 @@ namespace UnityEngine
 			if (isPlaying) Debug.Log("[audio] play " + clip.name + (loop ? " (loop)" : ""));
 		}
 
-		public void Stop() { isPlaying = false; }
+		public void Stop()
+		{
+			if (isPlaying) Debug.Log("[audio] stop " + clip.name);
+			isPlaying = false;
+		}
 		public void Pause() { isPlaying = false; }
 	}
 

@@ -22,6 +22,8 @@ namespace UnityEngine
 		/// <summary>Exceptions thrown by scripts the engine called, logged as the engine does.</summary>
 		public static readonly List<Exception> Errors = new List<Exception>();
 		public static string LoadedScene { get; private set; }
+		/// <summary>Set once the game has quit.</summary>
+		public static bool Quitted { get; internal set; }
 		internal static int LoadedIndex { get { return _sceneNames.IndexOf(LoadedScene); } }
 
 		public static void RegisterScene(string name, Action build)
@@ -56,6 +58,7 @@ namespace UnityEngine
 			_objects.Clear();
 			Errors.Clear();
 			LoadedScene = null;
+			Quitted = false;
 			_pendingScene = null;
 			_fixedAccum = 0;
 			Time.Reset();
@@ -72,6 +75,7 @@ namespace UnityEngine
 
 		public static void Frame()
 		{
+			if (Quitted) return;
 			Time.Advance(FrameTime);
 			foreach (MonoBehaviour b in Live().Where(b => !b._started).ToArray())
 			{

@@ -68,6 +68,8 @@ namespace UnityEngine
 		public static void LoadLevel(int index) { PlayerLoop.RequestScene(PlayerLoop.SceneName(index)); }
 		public static void LoadLevel(string name) { PlayerLoop.RequestScene(name); }
 		public static void OpenURL(string url) { Debug.Log("[engine] open URL " + url); }
+		/// <summary>Ends the run: no frame runs after it.</summary>
+		public static void Quit() { Debug.Log("[engine] quit"); PlayerLoop.Quitted = true; }
 	}
 
 	/// <summary>Reads text files under the game's Resources/ folder beside the program.</summary>

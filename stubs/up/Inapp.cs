@@ -18,6 +18,10 @@ namespace up
 			Core.Callback("Inapp_onItemPurchaseNOK", itemid);
 		}
 
-		public static void requestRestoreTransactions() { Core.Callback("Inapp_onEmptyOrder", ""); }
+		public static void requestRestoreTransactions()
+		{
+			Core.Print("restore purchases: no order");
+			Core.Callback("Inapp_onEmptyOrder", "");
+		}
 	}
 }
