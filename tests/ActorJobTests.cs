@@ -117,7 +117,8 @@ public class ActorJobTests
 		spinner.SpriteRotationPerSecond = 0.5f;
 		Play.Wait(1f);
 		Vector3 spriteUp = spinner.transform.GetChild(0).up;
-		Assert.Equal((0f, 1f), (spriteUp.x, spriteUp.y), new PairComparer());
+		Assert.Equal(0f, spriteUp.x, 2);
+		Assert.Equal(1f, spriteUp.y, 2);
 
 		GameObject homingPrefab = GameObject.CreatePrefab("Homing");
 		homingPrefab.AddComponent<Rigidbody2D>();
@@ -128,18 +129,13 @@ public class ActorJobTests
 		homing = Object.Instantiate(homingPrefab).GetComponent<Drifter>();
 		homing.transform.position = new Vector3(0, 6, 0);
 		homing.InitializeParentData();
-		Assert.Equal((1f, 0f), (homing.HomingDirection.Value.x, homing.HomingDirection.Value.y), new PairComparer());
+		Assert.Equal(1f, homing.HomingDirection.Value.x, 2);
+		Assert.Equal(0f, homing.HomingDirection.Value.y, 2);
 		Play.Wait(0.5f);
 		Assert.True(homing.HomingDirection.Value.y < -0.5f && homing.HomingDirection.Value.x > 0f);
 		aimed.DestroyUponOOB = true;
 		aimed.SendMessage("OnTriggerEnter2D", Collider("OOB"));
 		Assert.True(aimed.GetComponent<PooledGameobject>().Disposed);
-	}
-
-	class PairComparer : IEqualityComparer<(float, float)>
-	{
-		public bool Equals((float, float) a, (float, float) b) { return System.Math.Abs(a.Item1 - b.Item1) < 0.01f && System.Math.Abs(a.Item2 - b.Item2) < 0.01f; }
-		public int GetHashCode((float, float) v) { return 0; }
 	}
 
 	[Fact]

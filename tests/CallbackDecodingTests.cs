@@ -6,6 +6,7 @@ using Xunit;
 using static AndroidPlugin.GameServices.Achievements;
 using static AndroidPlugin.GameServices.Quests;
 using static AndroidPlugin.GameServices.Requests;
+using Payload = up.Core.Payload;
 
 public class CallbackDecodingTests
 {

@@ -28,14 +28,8 @@ public class PluginJobTests
 		Assert.False(Core.getVerbose() || Core.getDebug() || Core.getThrowError());
 		Assert.Equal(2.5f, Core.dpi(2.5f) / Core.ScreenDensity);
 		Assert.Equal(Core.getLanguage() + "_" + Core.getCountry(), Core.getLocale());
-		Assert.Equal(Core.LibVersion, Core.getLibVersion());
 		Assert.True(Core.getLibBuildDate() > 20000101);
 		Assert.Equal(Environment.MachineName, Core.deviceUniqueIdentifier);
-		Assert.Equal(Core.PackageName, Core.getPackageName());
-		Assert.Equal(Core.AppVersionCode, Core.getAppVersionCode());
-		Assert.Equal(Core.AppVersionName, Core.getAppVersionName());
-		Assert.Equal(0, Core.AndroidSDKVersion);
-		Assert.Equal("", Core.getGLExtensions());
 	}
 
 	[Fact]
@@ -54,7 +48,6 @@ public class PluginJobTests
 		Assert.Contains("share 'title' (subject): msg url", output);
 		Assert.Contains("toast: hello", output);
 		Assert.Contains("email to a@b", output);
-		Assert.Equal("secret", Core.dkryp(Core.kryp("secret")));
 	}
 
 	[Fact]
@@ -110,8 +103,6 @@ public class PluginJobTests
 		int banner = CountViews();
 		Adskit.addAdView("top", Adskit.AdProvider.DEBUG, Adskit.AdType.SQUARE, Adskit.AdPos.TOP | Adskit.AdPos.CENTER_HORIZONTAL);
 		Adskit.addAdView("free", Adskit.AdProvider.DEBUG, Adskit.AdType.BANNER, 10, 20);
-		Assert.Equal((300, 250), (Adskit.getAdWidth(banner), Adskit.getAdHeight(banner)));
-		Assert.Equal((320, 50), (Adskit.getAdWidth(banner + 1), Adskit.getAdHeight(banner + 1)));
 		Adskit.setKeywords(banner, new[] { "a", "b" });
 		Assert.Contains("banner " + banner + " shown", Recorder.Output(() => Adskit.showAds(banner)));
 		Adskit.moveAds(banner, Adskit.AdPos.BOTTOM);

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using System.Text;
 using AndroidPlugin;
 using UnityEngine;
 using static AndroidPlugin.GameServices.Achievements;
@@ -58,19 +57,4 @@ class Recorder : AndroidPlugin.EventHandler
 	public override void Core_onAlertsLoaded(List<Alerts.Alert> alerts) { Add("AlertsLoaded", alerts); }
 	public override void GameServices_onNearbyMessage(byte[] data) { Add("NearbyMessage", data); }
 	public override void GameServices_onNearbyStatusChanged(GameServices.Nearby.Status status) { Add("NearbyStatus", status); }
-}
-
-/// <summary>Writes payloads in the format RawStreamReader documents.</summary>
-class Payload
-{
-	readonly MemoryStream _stream = new MemoryStream();
-	readonly BinaryWriter _writer;
-	public Payload() { _writer = new BinaryWriter(_stream); }
-	public Payload Int(int v) { _writer.Write(v); return this; }
-	public Payload Short(short v) { _writer.Write(v); return this; }
-	public Payload Long(long v) { _writer.Write(v); return this; }
-	public Payload Bool(bool v) { _writer.Write(v); return this; }
-	public Payload Bytes(byte[] v) { _writer.Write(v.Length); _writer.Write(v); return this; }
-	public Payload Str(string v) { return Bytes(Encoding.UTF8.GetBytes(v)); }
-	public override string ToString() { _writer.Flush(); return Convert.ToBase64String(_stream.ToArray()); }
 }

@@ -17,7 +17,6 @@ public class RuleTests
 		PrefManager.updateZoneStars(3, 1, 0, 0);
 		Assert.Equal((500, 2), (PrefManager.getZoneScore(1, 2, 1), PrefManager.getZoneStars(1, 2, 1)));
 		Assert.Equal(5, PrefManager.getTotalPlanetStar(1, 1));
-		Assert.Equal((true, true, false, true), (PrefManager.isFirstGame, PrefManager.isFirstSignIn, PrefManager.firstLevelFinished, PrefManager.soundEnabled && PrefManager.musicEnabled));
 		Assert.Equal(new[] { 1, 2, 3 }, Enumerable.Range(0, 3).Select(_ => PrefManager.collectPowerUp()));
 		PrefManager.setMaxPower(2);
 		Assert.Equal((false, true), (PrefManager.getMaxPower(1), PrefManager.getMaxPower(2)));

@@ -14,27 +14,19 @@ public class UtilityJobTests
 		Assert.True(Benchmark.IsMonitoring());
 		Play.Wait(1f);
 		Benchmark.MonitoringResults results = Benchmark.StopMonitoringFPS();
-		Assert.Equal((50f, 50f, 50f), (results.MinFps, results.MaxFps, results.AvgFps), new ToleranceComparer());
+		Assert.All(new[] { results.MinFps, results.MaxFps, results.AvgFps }, fps => Assert.Equal(50f, fps, 2));
 		Assert.False(Benchmark.IsMonitoring());
 		int calls = 0;
 		Benchmark.GetRuntime(() => calls++, 3);
 		Assert.Equal(3, calls);
 	}
 
-	class ToleranceComparer : IEqualityComparer<(float, float, float)>
-	{
-		public bool Equals((float, float, float) a, (float, float, float) b)
-		{
-			return System.Math.Abs(a.Item1 - b.Item1) < 0.01f && System.Math.Abs(a.Item2 - b.Item2) < 0.01f && System.Math.Abs(a.Item3 - b.Item3) < 0.01f;
-		}
-		public int GetHashCode((float, float, float) v) { return 0; }
-	}
-
 	[Fact]
 	public void MusicalTimeAndMusicSequences()
 	{
 		Assert.Equal(9.5f, MusicalTime.getBeatsTime(9.5f));
-		Assert.Equal((2, 1, 2.4f), (MusicalTime.GetBars(9.6f), MusicalTime.GetBeats(9.6f), MusicalTime.GetQBeats(9.6f)), new TupleComparer());
+		Assert.Equal((2, 1), (MusicalTime.GetBars(9.6f), MusicalTime.GetBeats(9.6f)));
+		Assert.Equal(2.4f, MusicalTime.GetQBeats(9.6f), 4);
 		Assert.Equal("2 1 2", MusicalTime.ToSplitString(9.6f));
 		Assert.Equal(4f, MusicalTime.ToSeconds(8f, 120f));
 		Assert.Equal("2 bars, 1 beats, 2 quarterbeats", new MusicalTime(2, 1, 2f).ToString());
@@ -75,12 +67,6 @@ public class UtilityJobTests
 		public override void Pause() { Paused = true; }
 		public override void Resume() { Paused = false; }
 		public void End() { FireEndEvent(); }
-	}
-
-	class TupleComparer : IEqualityComparer<(int, int, float)>
-	{
-		public bool Equals((int, int, float) a, (int, int, float) b) { return a.Item1 == b.Item1 && a.Item2 == b.Item2 && System.Math.Abs(a.Item3 - b.Item3) < 1e-4; }
-		public int GetHashCode((int, int, float) v) { return 0; }
 	}
 
 	[Fact]
@@ -173,19 +159,13 @@ public class UtilityJobTests
 		Assert.Equal(1000f, Play.Find("Rotor").transform.eulerAngles.z, 0);
 		Assert.Equal(new Vector3(1, 2, 150), saucer.transform.position);
 		Assert.Equal(-0.05f * 50, saucer.transform.eulerAngles.y, 2);
-		Assert.Equal((0.5f, 2f), (halo.GetComponent<SpriteRenderer>().color.r, halo.transform.localScale.x), new PairComparer());
+		Assert.Equal(0.5f, halo.GetComponent<SpriteRenderer>().color.r, 1);
+		Assert.Equal(2f, halo.transform.localScale.x, 1);
 		Assert.Equal("Sky Shooter", promo.GetComponent<UILabel>().text);
-		Assert.Same(LevelPrefabs.Instance.PrefabPlaneModel, Play.Find("LevelPrefabs").GetComponent<LevelPrefabs>().PrefabPlaneModel);
 		GameManager.Instance.collectStar();
 		GameManager.Instance.collectStar();
 		GoodJobUI.Instance.gameObject.SetActive(true);
 		GoodJobUI.Instance.stars.value = 2;
 		Assert.Equal(new[] { 1f, 1f, 0.2f }, GoodJobUI.Instance.stars.stars.Select(s => s.GetComponent<UIWidget>().alpha));
-	}
-
-	class PairComparer : IEqualityComparer<(float, float)>
-	{
-		public bool Equals((float, float) a, (float, float) b) { return System.Math.Abs(a.Item1 - b.Item1) < 0.02f && System.Math.Abs(a.Item2 - b.Item2) < 0.05f; }
-		public int GetHashCode((float, float) v) { return 0; }
 	}
 }

@@ -7,7 +7,9 @@ public class LaserRay : MonoBehaviour
 	{
 		get { return transform.localScale.x; }
 		set { transform.localScale = new Vector3(value, transform.localScale.y, transform.localScale.z); }
-	}	public void setColors(Vector4 start, Vector4 end)
+	}
+
+	public void setColors(Vector4 start, Vector4 end)
 	{
 		Material material = GetComponent<Renderer>().material;
 		material.SetColor("_ColorStart", start);

@@ -71,7 +71,7 @@ namespace UnityEngine
 		public float aspect { get; set; } = 1f;
 		public float orthographicSize { get; set; } = 5f;
 		/// <summary>The screen is this many pixels high, and as wide as the aspect makes it.</summary>
-		public const float PixelHeight = 1000f;
+		internal const float PixelHeight = 1000f;
 
 		public Vector3 ScreenToWorldPoint(Vector3 position)
 		{

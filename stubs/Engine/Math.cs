@@ -83,7 +83,7 @@ namespace UnityEngine
 		}
 	}
 
-	public struct Keyframe
+	internal struct Keyframe
 	{
 		public float time, value;
 		public Keyframe(float time, float value) { this.time = time; this.value = value; }
@@ -92,8 +92,8 @@ namespace UnityEngine
 	/// <summary>Keys joined by straight lines (the engine uses tangents); clamped at both ends.</summary>
 	public class AnimationCurve
 	{
-		public Keyframe[] keys;
-		public AnimationCurve(params Keyframe[] keys) { this.keys = keys.OrderBy(k => k.time).ToArray(); }
+		readonly Keyframe[] keys;
+		AnimationCurve(params Keyframe[] keys) { this.keys = keys.OrderBy(k => k.time).ToArray(); }
 		public static AnimationCurve Linear(float timeStart, float valueStart, float timeEnd, float valueEnd)
 		{
 			return new AnimationCurve(new Keyframe(timeStart, valueStart), new Keyframe(timeEnd, valueEnd));
@@ -170,7 +170,7 @@ namespace UnityEngine
 			value?._children.Add(this);
 		}
 
-		public Transform root { get { return _parent == null ? this : _parent.root; } }
+		internal Transform root { get { return _parent == null ? this : _parent.root; } }
 		public int childCount { get { return _children.Count; } }
 		public Transform GetChild(int index) { return _children[index]; }
 

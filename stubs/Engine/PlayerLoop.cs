@@ -219,7 +219,7 @@ namespace UnityEngine
 			{
 				bool engine = t.Assembly == typeof(Object).Assembly;
 				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-					if (engine || (f.IsPublic && !f.IsNotSerialized) || f.IsDefined(typeof(SerializeField)))
+					if (engine || (f.IsPublic && !f.IsNotSerialized))
 						f.SetValue(to, Remap(f.GetValue(from), map));
 			}
 		}

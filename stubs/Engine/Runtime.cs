@@ -17,7 +17,7 @@ namespace UnityEngine
 		public static float realtimeSinceStartup { get; private set; }
 		public static float fixedDeltaTime { get; set; } = 0.02f;
 		public static float timeScale { get; set; } = 1f;
-		public static int frameCount { get; private set; }
+		internal static int frameCount { get; private set; }
 
 		internal static void Advance(float dt)
 		{
@@ -138,7 +138,6 @@ namespace UnityEngine
 	public class HeaderAttribute : PropertyAttribute { public HeaderAttribute(string header) { } }
 	public class TooltipAttribute : PropertyAttribute { public TooltipAttribute(string tooltip) { } }
 	public class RangeAttribute : PropertyAttribute { public RangeAttribute(float min, float max) { } }
-	public sealed class SerializeField : Attribute { }
 	public sealed class ExecuteInEditMode : Attribute { }
 	public sealed class RequireComponent : Attribute { public RequireComponent(Type requiredComponent) { } }
 }
