@@ -57,6 +57,12 @@ public class MenuJobTests
 	[Fact]
 	public void BackFromEachStageReturnsToTheOneBeforeItAndQuitEndsTheGame()
 	{
+		void BackTo(MenuStage stage, MenuStage left)
+		{
+			Play.Back();
+			Play.Wait(1.5f);
+			Assert.True(stage.activated && !left.gameObject.activeSelf);
+		}
 		Play.Scene("Home");
 		PrefManager.isFirstGame = false;
 		Play.Wait(2f);
@@ -64,31 +70,22 @@ public class MenuJobTests
 		Play.Tap(Type.HOME_SETTINGS);
 		Play.Wait(1f);
 		Assert.Equal(new Vector3(4, 0, 0), start.localPosition);
-		Play.Back();
-		Play.Wait(1.5f);
-		Assert.True(HomeUI.Instance.activated && !SettingsUI.Instance.gameObject.activeSelf);
+		BackTo(HomeUI.Instance, SettingsUI.Instance);
 		Play.Tap(Type.HOME_START);
 		Play.Wait(1f);
 		Play.Tap("Button_Planet_2");
 		Play.Wait(1f);
 		Assert.True(LevelSelectUI.Instance.activated && !WorldSelectUI.Instance.gameObject.activeSelf);
-		Play.Back();
-		Play.Wait(1f);
-		Assert.True(WorldSelectUI.Instance.activated && !LevelSelectUI.Instance.gameObject.activeSelf);
-		Play.Back();
-		Play.Wait(1f);
-		Assert.True(HomeUI.Instance.activated && !WorldSelectUI.Instance.gameObject.activeSelf);
+		BackTo(WorldSelectUI.Instance, LevelSelectUI.Instance);
+		BackTo(HomeUI.Instance, WorldSelectUI.Instance);
 		Play.Tap(Type.HOME_SETTINGS);
 		Play.Wait(1f);
 		Assert.Equal(new Vector3(-4, 0, 0), start.localPosition);
-		Play.Back();
-		Play.Wait(1.5f);
+		BackTo(HomeUI.Instance, SettingsUI.Instance);
 		Assert.Contains("track home/back", Play.Output(Play.Back));
 		Play.Wait(1f);
 		Assert.True(QuitUI.Instance.activated && !HomeUI.Instance.gameObject.activeSelf);
-		Play.Back();
-		Play.Wait(1f);
-		Assert.True(HomeUI.Instance.activated && !QuitUI.Instance.gameObject.activeSelf);
+		BackTo(HomeUI.Instance, QuitUI.Instance);
 		Play.Back();
 		Play.Wait(1f);
 		Assert.Contains("[engine] quit", Play.Output(() => Play.Tap(Type.QUIT_YES)));
