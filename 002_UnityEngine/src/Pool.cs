@@ -99,8 +99,8 @@ public class Pool : CachedMonoBehaviour
 		}
 		if (pooledGameobject == null)
 		{
-			// When no object is free, IncrementStep clones are added, disposed, and the last one is used. An
-			// IncrementStep of 0 returns null and makes Initialize throw.
+			// When no object is free, IncrementStep clones are added, all disposed, and the last one
+			// is used. An IncrementStep of 0 returns null and makes Initialize throw.
 			pooledGameobject = this.ExtendPool(index, this.IncrementStep);
 		}
 		pooledGameobject.Initialize();

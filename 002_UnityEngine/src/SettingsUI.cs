@@ -1,5 +1,3 @@
-using UnityEngine;
-
 /// <summary>
 /// The settings stage of the Home scene, opened over Home; it starts hidden. It switches sound and
 /// music, restores purchases and opens the remove-ads popup; Back returns to Home.
