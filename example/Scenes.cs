@@ -402,6 +402,8 @@ public static class Scenes
 		}
 		goodJob.score = Label<UILabel>("Score", screen);
 		goodJob.best = Label<UILabel>("Best", screen);
+		goodJob.best.gameObject.SetActive(false);
+		Screens.Add(goodJob.best.gameObject);
 		goodJob.buttonContinue = Button(screen, "Button_Continue", Type.GOODJOB_CONTINUE, screen);
 		goodJob.buttonHome = Button(screen, "Button_Home", Type.GOODJOB_HOME, screen);
 
