@@ -118,11 +118,12 @@ static class Program
 /// <summary>The user's input, as the engine delivers it.</summary>
 public static class Host
 {
-	/// <summary>An object on screen by name, a pooled copy first.</summary>
+	/// <summary>An object on screen by name, a pooled copy first; a pool's folder of that name is no object on screen.</summary>
 	static GameObject Find(string name)
 	{
 		GameObject[] objects = UnityEngine.Object.FindObjectsOfType<Transform>().Select(t => t.gameObject).ToArray();
-		return objects.FirstOrDefault(go => go.name == name + "(Clone)") ?? objects.FirstOrDefault(go => go.name == name);
+		return objects.FirstOrDefault(go => go.name == name + "(Clone)")
+			?? objects.FirstOrDefault(go => go.name == name && (go.transform.parent == null || go.transform.parent.GetComponent<Pool>() == null));
 	}
 
 	/// <summary>NGUI's OnClick on the shown button of that MenuButton.ButtonType, or on the object of that name unless its collider is off.</summary>

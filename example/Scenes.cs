@@ -391,7 +391,8 @@ public static class Scenes
 		goodJob.level = Label<TranslatedLabel>("Level", screen);
 		goodJob.hardness = Label<TranslatedLabel>("Hardness", screen);
 		GameObject stars = Obj("Stars", screen);
-		Transition(stars, screen, "testAsk4Rate");
+		// The stars come in after the Home button (0.1 s delay, 0.3 s), so they have the last word on input.
+		Transition(stars, screen, "testAsk4Rate", 0.5f);
 		goodJob.stars = stars.AddComponent<GoodjobStars>();
 		goodJob.stars.stars = new LevelStar[3];
 		for (int i = 0; i < 3; i++)

@@ -16,6 +16,7 @@ public class LevelJobTests
 		Assert.Contains("score 100 on leaderboard_easy", output);
 		Assert.True(GoodJobUI.Instance.gameObject.activeSelf);
 		Assert.True(Director.endEventActivated);
+		Assert.True(Squadron.Instance.Ships.TrueForAll(ship => ship.gameObject.activeSelf));
 		Assert.Equal((100, 1), (PrefManager.getZoneScore(1, 0, 0), PrefManager.getZoneStars(1, 0, 0)));
 		Assert.True(PrefManager.isZoneUnlocked(1, 1, 0));
 		Assert.True(PrefManager.firstLevelFinished);

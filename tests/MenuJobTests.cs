@@ -149,12 +149,15 @@ public class MenuJobTests
 		Play.Wait(0.5f);
 		Assert.True(HomeUI.Instance.activated && !Ask4RatePopup.Instance.gameObject.activeSelf);
 
-		Play.ToGoodJob();
-		for (int i = 0; i < 4; i++) GoodJobUI.Instance.testAsk4Rate();
+		Play.Scene("Game");
+		for (int i = 0; i < 4; i++) PrefManager.showAsk4RateAtGoodJob();
+		Play.Wait(17f);
 		Assert.True(Ask4RatePopup.Instance.gameObject.activeSelf);
+		Play.Tap(Type.GOODJOB_HOME);
+		Play.Back();
 		Play.Wait(0.5f);
-		Play.Tap(Type.RATE_LATER);
-		Play.Wait(0.5f);
+		Assert.Equal("Game", PlayerLoop.LoadedScene);
+		Assert.False(Ask4RatePopup.Instance.gameObject.activeSelf);
 		Play.Tap(Type.GOODJOB_HOME);
 		Assert.Equal("Home", PlayerLoop.LoadedScene);
 	}

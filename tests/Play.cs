@@ -80,7 +80,8 @@ static class Play
 		Wait(5f);
 	}
 
-	/// <summary>Runs the level to its end and the good-job screen's buttons, the laser downing an enemy and the star picked up on the way.</summary>
+	/// <summary>Runs the level to its end and the good-job screen's buttons, the laser downing an enemy and the star picked up on the way,
+	/// and an enemy ship hitting the main ship once the end ship is in.</summary>
 	public static void ToGoodJob()
 	{
 		Scene("Game");
@@ -89,6 +90,8 @@ static class Play
 		Host.Contact("Enemy_Small", "FriendlyBullet");
 		Host.Contact("Star", "Player");
 		Release();
-		Wait(16f);
+		Wait(7f);
+		Host.Contact("Ship_1", "EnemyShip");
+		Wait(9f);
 	}
 }

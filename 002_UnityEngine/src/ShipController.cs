@@ -22,7 +22,7 @@ public class ShipController : MonoBehaviour
 		{
 			return;
 		}
-		if (DebugMode.Instance.Invinciblity || Director.Instance.hasShield || Director.Instance.isGameEnded || Squadron.Instance.Respawn.respawning)
+		if (DebugMode.Instance.Invinciblity || Director.Instance.hasShield || Director.Instance.isGameEnded || Director.endEventActivated || Squadron.Instance.Respawn.respawning)
 		{
 			return;
 		}
