@@ -187,9 +187,13 @@ public class MenuJobTests
 		Assert.True(HomeUI.Instance.activated);
 		Play.Tap(Type.HOME_SOCIAL);
 		Play.Wait(1f);
+		Play.Tap(Type.SOCIAL_CONNECT);
 		Play.Back();
 		Play.Wait(1f);
 		Assert.False(popup.gameObject.activeSelf);
+		Play.Tap(Type.HOME_SOCIAL);
+		Play.Wait(1f);
+		Assert.DoesNotContain("show all leaderboards", Play.Output(() => Play.Tap(Type.SOCIAL_LEADERBOARD)));
 	}
 
 	[Fact]

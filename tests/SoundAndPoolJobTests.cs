@@ -35,8 +35,12 @@ public class SoundAndPoolJobTests
 		sound.Resume();
 		Assert.True(sound.isMusicPlaying("music_menu"));
 		GameObject speaker = new GameObject("Speaker");
+		speaker.AddComponent<AudioSource>();
 		sound.PlaySoundPositional("sfx_ingame_powerup", speaker);
-		Assert.True(speaker.GetComponent<AudioSource>().isPlaying);
+		sound.PlaySoundPositional("sfx_ingame_star", speaker);
+		sound.PlaySoundPositional("sfx_ingame_powerup", speaker);
+		AudioSource[] speakerSources = speaker.GetComponents<AudioSource>();
+		Assert.Equal((3, "sfx_ingame_powerup", true), (speakerSources.Length, speakerSources[1].clip.name, speakerSources[1].isPlaying));
 		sound.PlaySoundFadeIn("music_endjob", 1f);
 		Play.Wait(0.5f);
 		Assert.InRange(Source("music_endjob").volume, 0.4f, 0.6f);
@@ -67,7 +71,7 @@ public class SoundAndPoolJobTests
 		sound.Pause();
 		Assert.Equal(0, sound.audioSourcesOneShot.Count(s => s.isPlaying));
 		sound.Resume();
-		Assert.Equal(2, sound.audioSourcesOneShot.Count(s => s.isPlaying));
+		Assert.Equal(8, sound.audioSourcesOneShot.Count(s => s.isPlaying));
 	}
 
 	[Fact]

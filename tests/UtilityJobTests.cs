@@ -146,7 +146,7 @@ public class UtilityJobTests
 		GameObject halo = new GameObject("Halo");
 		halo.AddComponent<SpriteRenderer>();
 		StarHalo star = halo.AddComponent<StarHalo>();
-		(star.colorCurve, star.scaleCurve, star.colorTo, star.scaleTo) = (AnimationCurve.Linear(0, 0, 1, 1), AnimationCurve.Linear(0, 0, 1, 1), Color.black, 3f);
+		(star.colorCurve, star.scaleCurve, star.colorTo, star.scaleTo, star.duration) = (AnimationCurve.Linear(0, 0, 1, 1), AnimationCurve.Linear(0, 0, 1, 1), Color.black, 3f, 2f);
 		halo.SetActive(false);
 		halo.SetActive(true);
 		GameObject promo = new GameObject("Promo");

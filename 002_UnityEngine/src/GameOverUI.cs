@@ -245,6 +245,7 @@ public class GameOverUI : MonoBehaviour {
 
 	private void returnToHome()
 	{
+		_selected = "home";
 		hide();
 		// hide() also removes the banner before the home scene loads.
 		LoadingMenuUI.Instance.show(LoadingUI.NextScene.Home);

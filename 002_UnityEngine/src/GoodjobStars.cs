@@ -22,7 +22,7 @@ public class GoodjobStars : MonoBehaviour
 			_value = value;
 			for (var i = 0; i < stars.Length; ++i) 
 				{
-				stars[i].setActive(i < GameManager.Instance.collectedStars);
+				stars[i].setActive(i < _value);
 				}
 			}
 		}

@@ -87,6 +87,7 @@ public class Laser : MonoBehaviour
 				  
 		case 1:			
 			this.laser.LaserWidth = 0.75f;	
+			this.laser.setColors(_colorBlueStart, _colorBlueEnd);
 			this.impact.transform.localScale = new Vector3(0.75f, 0.75f, 1);
 			this.impact.setColors(_colorBlueStart, _colorBlueEnd);
 			this.shoot.transform.localScale = new Vector3(0.4f, 0.625f, 1);

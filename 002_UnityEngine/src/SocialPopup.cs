@@ -109,6 +109,8 @@ public class SocialPopup : MonoBehaviour
 		if (_transition.IsPlayed)
 			{
 			setActivated(true);
+			// Leaderboard and achievements stay disabled while signed out.
+			refresh();
 			} 
 		else 
 			{

@@ -73,7 +73,9 @@ public class SoundManager : MonoBehaviour
                 }
             }
 
-            // initialize l'audio source
+            // initialize l'audio source; the sources of an earlier load are removed first.
+            foreach (AudioSource old in GetComponents<AudioSource>())
+                DestroyImmediate(old);
             audioSourcesLoop = new AudioSource[listLoop.Count];
             for (int i = 0; i < listLoop.Count; ++i)
             {
@@ -310,10 +312,10 @@ public class SoundManager : MonoBehaviour
             return;
         }
 
-        AudioSource source = obj.GetComponent<AudioSource>();
-        // A new AudioSource is added on each mismatch, so an object can gather several sources
-        // over time.
-        if (source == null || !source.clip.name.Equals(soundName))
+        // The object's source that already holds this clip is played again; a new AudioSource is
+        // added only when none does.
+        AudioSource source = System.Array.Find(obj.GetComponents<AudioSource>(), s => s.clip != null && s.clip.name.Equals(soundName));
+        if (source == null)
         {
             AudioSource sourceObj = obj.AddComponent<AudioSource>() as AudioSource;
             sourceObj.clip = sound.clip;
@@ -412,13 +414,11 @@ public class SoundManager : MonoBehaviour
             return;
         }
 
-        playSound(sound.clip, sound.volume, sound.loop, sound.pitchRange);
+        // The fade goes to the source that playSound has just started.
+        AudioSource source = playSound(sound.clip, sound.volume, sound.loop, sound.pitchRange);
 
         removePaused(soundName);
 
-        // The source is looked up again by clip name, so it may be a different one than playSound
-        // just started if several hold the same clip.
-        AudioSource source = getAudioSource(soundName);
         if (source == null)
         {
             Debug.LogWarning("MAUVAIS NOM DE FICHIER SON : " + soundName);
@@ -573,6 +573,8 @@ public class SoundManager : MonoBehaviour
     /// </summary>
     private void setPause(bool pause)
     {
+        // Names paused before this resume, so every source holding a paused clip plays again.
+        List<string> wasPaused = new List<string>(paused);
         if (PrefManager.soundEnabled && !noSound)
             foreach (AudioSource source in audioSourcesOneShot)
             {
@@ -584,7 +586,7 @@ public class SoundManager : MonoBehaviour
                     source.Pause();
                     addPaused(source.clip.name);
                 }
-                else if (!pause && isPaused(source.clip.name))
+                else if (!pause && wasPaused.Contains(source.clip.name))
                 {
                     source.Play();
                     removePaused(source.clip.name);
@@ -603,7 +605,7 @@ public class SoundManager : MonoBehaviour
                     source.Pause();
                     addPaused(source.clip.name);
                 }
-                else if (!pause && isPaused(source.clip.name))
+                else if (!pause && wasPaused.Contains(source.clip.name))
                 {
                     source.Play();
                     removePaused(source.clip.name);

@@ -32,9 +32,8 @@ public class StarHalo : MonoBehaviour {
 	}
 	
 	void Update () {
-        // Time is multiplied by duration / 2, so a larger duration makes the curves run faster;
-        // with duration 1, t reaches 1 after 2 s.
-        var t = (Time.time - _startTime) * (duration / 2);
+        // Time is divided by duration, so t reaches 1 after duration seconds.
+        var t = (Time.time - _startTime) / duration;
 
         _sprite.color = Color.Lerp(colorFrom, colorTo, colorCurve.Evaluate(t));
 

@@ -16,8 +16,8 @@ namespace UnityEngine
 			float min = Mathf.Min (p_color.r, p_color.g, p_color.b);
 			float max = Mathf.Max (p_color.r, p_color.g, p_color.b);
 			
-			// Black returns 0 before any division.
-			if (max == 0f)
+			// Black and greys return 0 before any division.
+			if (max == min)
 				return 0;
 			
 			float hue = 0f;

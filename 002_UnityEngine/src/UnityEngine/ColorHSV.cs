@@ -55,7 +55,7 @@ namespace UnityEngine
 			
 			// Zero saturation gives a grey equal to the value.
 			if (p_saturation == 0)
-				color = new Color (p_value, p_value, p_value);
+				color = new Color (p_value, p_value, p_value, p_alpha);
 			
 			else 
 			{
