@@ -95,6 +95,8 @@ namespace AndroidPlugin
 			p [2].i = (int)pType;
 			p [3].i = (int)pAlign;
 			AndroidJNI.CallStaticVoidMethod (clazz, methodID, p);
+			AndroidJNI.DeleteLocalRef(p [0].l);
+			AndroidJNI.DeleteLocalRef(clazz);
 		}
 
 		public static void addAdView(string pID, AdProvider pProvider, AdType pType, int pX, int pY)
@@ -109,6 +111,8 @@ namespace AndroidPlugin
 			p [3].i = pX;
 			p [4].i = pY;
 			AndroidJNI.CallStaticVoidMethod (clazz, methodID, p);
+			AndroidJNI.DeleteLocalRef(p [0].l);
+			AndroidJNI.DeleteLocalRef(clazz);
 		}
 
 		/// <summary>
@@ -124,6 +128,8 @@ namespace AndroidPlugin
 			p [0].i = index;
 			p [1].l = AndroidJNI.NewStringUTF(string.Join(",", keywords));
 			AndroidJNI.CallStaticVoidMethod (clazz, methodID, p);
+			AndroidJNI.DeleteLocalRef(p [1].l);
+			AndroidJNI.DeleteLocalRef(clazz);
 		}
 
 		public static void setInterstitialKeywords(int index, string[] keywords)
@@ -135,6 +141,8 @@ namespace AndroidPlugin
 			p [0].i = index;
 			p [1].l = AndroidJNI.NewStringUTF(string.Join(",", keywords));
 			AndroidJNI.CallStaticVoidMethod (clazz, methodID, p);
+			AndroidJNI.DeleteLocalRef(p [1].l);
+			AndroidJNI.DeleteLocalRef(clazz);
 		}
 
 		public static void showAds(int index)
@@ -190,6 +198,8 @@ namespace AndroidPlugin
 			jvalue[] p = new jvalue[1];
 			p [0].l = AndroidJNI.NewStringUTF(adUnitId);
 			AndroidJNI.CallStaticVoidMethod (clazz, methodID, p);
+			AndroidJNI.DeleteLocalRef(p [0].l);
+			AndroidJNI.DeleteLocalRef(clazz);
 		}
 
 		public static void preloadInterstitialAd(int index)
@@ -283,6 +293,9 @@ namespace AndroidPlugin
 			p [0].l = AndroidJNI.NewStringUTF(pAdColonyAppID);
 			p [1].l = AndroidJNI.NewStringUTF(pAdColonyZoneID);
 			AndroidJNI.CallStaticVoidMethod (clazz, methodID, p);
+			AndroidJNI.DeleteLocalRef(p [0].l);
+			AndroidJNI.DeleteLocalRef(p [1].l);
+			AndroidJNI.DeleteLocalRef(clazz);
 		}
 		
 		public static void addVideo(string pAdUnitID)
@@ -293,6 +306,8 @@ namespace AndroidPlugin
 			jvalue[] p = new jvalue[1];
 			p [0].l = AndroidJNI.NewStringUTF(pAdUnitID);
 			AndroidJNI.CallStaticVoidMethod (clazz, methodID, p);
+			AndroidJNI.DeleteLocalRef(p [0].l);
+			AndroidJNI.DeleteLocalRef(clazz);
 		}
 		
 		/// <summary>

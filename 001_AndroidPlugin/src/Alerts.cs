@@ -55,6 +55,10 @@ namespace AndroidPlugin {
 			args[2].l = AndroidJNI.NewStringUTF(content);
 			args[3].l = AndroidJNI.NewStringUTF(trackPage);
 			AndroidJNI.CallStaticVoidMethod(cls, method, args);
+			AndroidJNI.DeleteLocalRef(args[1].l);
+			AndroidJNI.DeleteLocalRef(args[2].l);
+			AndroidJNI.DeleteLocalRef(args[3].l);
+			AndroidJNI.DeleteLocalRef(cls);
 		}
 		
 		/// <summary>

@@ -16,7 +16,10 @@ namespace AndroidPlugin
 			var methodID = AndroidJNI.GetStaticMethodID (clazz, "track", "(Ljava/lang/String;)Z");
 			jvalue[] p = new jvalue[1];
 			p [0].l = AndroidJNI.NewStringUTF (page);
-			return AndroidJNI.CallStaticBooleanMethod (clazz, methodID, p);
+			bool result = AndroidJNI.CallStaticBooleanMethod (clazz, methodID, p);
+			AndroidJNI.DeleteLocalRef(p [0].l);
+			AndroidJNI.DeleteLocalRef(clazz);
+			return result;
 		}
 
 		/// <summary>
@@ -29,7 +32,10 @@ namespace AndroidPlugin
 			var methodID = AndroidJNI.GetStaticMethodID (clazz, "trackAndDispatch", "(Ljava/lang/String;)Z");
 			jvalue[] p = new jvalue[1];
 			p [0].l = AndroidJNI.NewStringUTF (page);
-			return AndroidJNI.CallStaticBooleanMethod (clazz, methodID, p);
+			bool result = AndroidJNI.CallStaticBooleanMethod (clazz, methodID, p);
+			AndroidJNI.DeleteLocalRef(p [0].l);
+			AndroidJNI.DeleteLocalRef(clazz);
+			return result;
 		}
 
 		/// <summary>
@@ -45,6 +51,8 @@ namespace AndroidPlugin
 			p [0].i = index;
 			p [1].l = AndroidJNI.NewStringUTF(value);
 			AndroidJNI.CallStaticVoidMethod (clazz, methodID, p);
+			AndroidJNI.DeleteLocalRef(p [1].l);
+			AndroidJNI.DeleteLocalRef(clazz);
 		}
 
 		public static void trackDim(int index, string value)
@@ -56,6 +64,8 @@ namespace AndroidPlugin
 			p [0].i = index;
 			p [1].l = AndroidJNI.NewStringUTF(value);
 			AndroidJNI.CallStaticVoidMethod (clazz, methodID, p);
+			AndroidJNI.DeleteLocalRef(p [1].l);
+			AndroidJNI.DeleteLocalRef(clazz);
 		}
 	}
 }

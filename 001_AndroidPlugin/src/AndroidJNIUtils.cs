@@ -7,15 +7,21 @@ namespace AndroidPlugin
 	{
 		/// <summary>
 		/// Builds a Java String[] from values; null input returns IntPtr.Zero rather than an empty
-		/// array.
+		/// array. The class and element strings are released here; the caller releases the array.
 		/// </summary>
 		public static IntPtr NewStringArray(string[] values)
 		{
 			if (values != null) 
 			{
-				IntPtr arrayObj = AndroidJNI.NewObjectArray(values.Length, AndroidJNI.FindClass("java/lang/String"), IntPtr.Zero);
+				IntPtr stringClass = AndroidJNI.FindClass("java/lang/String");
+				IntPtr arrayObj = AndroidJNI.NewObjectArray(values.Length, stringClass, IntPtr.Zero);
+				AndroidJNI.DeleteLocalRef(stringClass);
 				for(int i=0; i<values.Length; ++i)
-					AndroidJNI.SetObjectArrayElement(arrayObj, i, AndroidJNI.NewStringUTF(values[i]));
+				{
+					IntPtr value = AndroidJNI.NewStringUTF(values[i]);
+					AndroidJNI.SetObjectArrayElement(arrayObj, i, value);
+					AndroidJNI.DeleteLocalRef(value);
+				}
 				return arrayObj;
 			}
 

@@ -154,9 +154,11 @@ namespace AndroidPlugin
 			var clazz = AndroidJNI.FindClass (CN);
 			var methodID = AndroidJNI.GetStaticMethodID (clazz, "showBrowser", "(Ljava/lang/String;)V");
 			jvalue[] p = new jvalue[1];
-			// Strings are passed as new Java strings made from the managed text.
+			// Strings are passed as new Java strings made from the managed text, released after the call.
 			p [0].l = AndroidJNI.NewStringUTF(url);
 			AndroidJNI.CallStaticVoidMethod (clazz, methodID, p);
+			AndroidJNI.DeleteLocalRef(p [0].l);
+			AndroidJNI.DeleteLocalRef(clazz);
 		}
 
 		public static void email (string mailto, string subject, string body)
@@ -170,6 +172,10 @@ namespace AndroidPlugin
 			p [1].l = AndroidJNI.NewStringUTF (subject);
 			p [2].l = AndroidJNI.NewStringUTF (body);
 			AndroidJNI.CallStaticVoidMethod (clazz, methodID, p);
+			AndroidJNI.DeleteLocalRef(p [0].l);
+			AndroidJNI.DeleteLocalRef(p [1].l);
+			AndroidJNI.DeleteLocalRef(p [2].l);
+			AndroidJNI.DeleteLocalRef(clazz);
 		}
 
 		public static void share(string msg, string subject, string title, string facebookUrl)
@@ -185,6 +191,11 @@ namespace AndroidPlugin
 			p [2].l = AndroidJNI.NewStringUTF(title);
 			p [3].l = AndroidJNI.NewStringUTF(facebookUrl);
 			AndroidJNI.CallStaticVoidMethod (clazz, methodID, p);
+			AndroidJNI.DeleteLocalRef(p [0].l);
+			AndroidJNI.DeleteLocalRef(p [1].l);
+			AndroidJNI.DeleteLocalRef(p [2].l);
+			AndroidJNI.DeleteLocalRef(p [3].l);
+			AndroidJNI.DeleteLocalRef(clazz);
 		}
 
 		[System.Obsolete("Use native code instead")]
@@ -195,7 +206,10 @@ namespace AndroidPlugin
 			var methodID = AndroidJNI.GetStaticMethodID (clazz, "kryp", "(Ljava/lang/String;)Ljava/lang/String;");
 			jvalue[] p = new jvalue[1];
 			p [0].l = AndroidJNI.NewStringUTF (text);
-			return AndroidJNI.CallStaticStringMethod (clazz, methodID, p);
+			string result = AndroidJNI.CallStaticStringMethod (clazz, methodID, p);
+			AndroidJNI.DeleteLocalRef(p [0].l);
+			AndroidJNI.DeleteLocalRef(clazz);
+			return result;
 		}
 
 		[System.Obsolete("Use native code instead")]
@@ -206,7 +220,10 @@ namespace AndroidPlugin
 			var methodID = AndroidJNI.GetStaticMethodID (clazz, "dkryp", "(Ljava/lang/String;)Ljava/lang/String;");
 			jvalue[] p = new jvalue[1];
 			p [0].l = AndroidJNI.NewStringUTF (text);
-			return AndroidJNI.CallStaticStringMethod (clazz, methodID, p);
+			string result = AndroidJNI.CallStaticStringMethod (clazz, methodID, p);
+			AndroidJNI.DeleteLocalRef(p [0].l);
+			AndroidJNI.DeleteLocalRef(clazz);
+			return result;
 		}
 
 		public static void ShowToast (string text)
@@ -217,6 +234,8 @@ namespace AndroidPlugin
 			jvalue[] p = new jvalue[1];
 			p [0].l = AndroidJNI.NewStringUTF(text);
 			AndroidJNI.CallStaticVoidMethod (clazz, methodID, p);
+			AndroidJNI.DeleteLocalRef(p [0].l);
+			AndroidJNI.DeleteLocalRef(clazz);
 		}
 		#endregion
 

@@ -98,6 +98,8 @@ namespace AndroidPlugin {
 				args[0].l = AndroidJNI.NewStringUTF(itemid);
 				args[1].j = score;
 				AndroidJNI.CallStaticVoidMethod(cls, method, args);
+				AndroidJNI.DeleteLocalRef(args[0].l);
+				AndroidJNI.DeleteLocalRef(cls);
 			}
 			
 			/// <summary>
@@ -121,6 +123,8 @@ namespace AndroidPlugin {
 				jvalue [] args = new jvalue[1];
 				args[0].l = AndroidJNI.NewStringUTF(leaderboardId);
 				AndroidJNI.CallStaticVoidMethod(cls, method, args);
+				AndroidJNI.DeleteLocalRef(args[0].l);
+				AndroidJNI.DeleteLocalRef(cls);
 			}
 			
 			/// <summary>
@@ -144,6 +148,8 @@ namespace AndroidPlugin {
 				args[2].i = (int)leaderboardCollection;
 				args[3].i = maxResults;
 				AndroidJNI.CallStaticVoidMethod(cls, method, args);
+				AndroidJNI.DeleteLocalRef(args[0].l);
+				AndroidJNI.DeleteLocalRef(cls);
 			}
 		}
 
@@ -190,6 +196,8 @@ namespace AndroidPlugin {
 				jvalue [] args = new jvalue[1];
 				args[0].l = AndroidJNI.NewStringUTF(itemid);
 				AndroidJNI.CallStaticVoidMethod(cls, method, args);
+				AndroidJNI.DeleteLocalRef(args[0].l);
+				AndroidJNI.DeleteLocalRef(cls);
 			}
 			
 			/// <summary>
@@ -207,6 +215,8 @@ namespace AndroidPlugin {
 				args[0].l = AndroidJNI.NewStringUTF(itemid);
 				args[1].i = numSteps;
 				AndroidJNI.CallStaticVoidMethod(cls, method, args);
+				AndroidJNI.DeleteLocalRef(args[0].l);
+				AndroidJNI.DeleteLocalRef(cls);
 			}
 			
 			/// <summary>
@@ -334,6 +344,9 @@ namespace AndroidPlugin {
 				args[0].l = AndroidJNI.NewStringUTF(questId);
 				args[1].l = AndroidJNI.NewStringUTF(milestoneId);
 				AndroidJNI.CallStaticVoidMethod(cls, method, args);
+				AndroidJNI.DeleteLocalRef(args[0].l);
+				AndroidJNI.DeleteLocalRef(args[1].l);
+				AndroidJNI.DeleteLocalRef(cls);
 			}
 
 			/// <summary>
@@ -349,6 +362,8 @@ namespace AndroidPlugin {
 				jvalue [] args = new jvalue[1];
 				args[0].l = AndroidJNI.ToIntArray(request);
 				AndroidJNI.CallStaticVoidMethod(cls, method, args);
+				AndroidJNI.DeleteLocalRef(args[0].l);
+				AndroidJNI.DeleteLocalRef(cls);
 			}
 			
 			/// <summary>
@@ -364,6 +379,8 @@ namespace AndroidPlugin {
 				// Select.SELECT_ACCEPTED } covers only open and accepted quests.
 				args[0].l = AndroidJNI.ToIntArray(request);
 				AndroidJNI.CallStaticVoidMethod(cls, method, args);
+				AndroidJNI.DeleteLocalRef(args[0].l);
+				AndroidJNI.DeleteLocalRef(cls);
 			}
 		}
 
@@ -445,6 +462,8 @@ namespace AndroidPlugin {
 				// Snapshots, this argument is not checked for null before conversion.
 				args[0].l = AndroidJNI.ToByteArray(data);
 				AndroidJNI.CallStaticVoidMethod(cls, method, args);
+				AndroidJNI.DeleteLocalRef(args[0].l);
+				AndroidJNI.DeleteLocalRef(cls);
 			}
 		}
 
@@ -476,6 +495,8 @@ namespace AndroidPlugin {
 				// The amount is a 32-bit int here, while Event.value is a long.
 				args[1].i = incrementAmount;
 				AndroidJNI.CallStaticVoidMethod(cls, method, args);
+				AndroidJNI.DeleteLocalRef(args[0].l);
+				AndroidJNI.DeleteLocalRef(cls);
 			}
 
 			/// <summary>
@@ -507,6 +528,8 @@ namespace AndroidPlugin {
 				// that matches the "[Ljava/lang/String;" signature.
 				args[1].l = AndroidJNIUtils.NewStringArray(eventIds);
 				AndroidJNI.CallStaticVoidMethod(cls, method, args);
+				AndroidJNI.DeleteLocalRef(args[1].l);
+				AndroidJNI.DeleteLocalRef(cls);
 			}
 		}
 		
@@ -555,6 +578,8 @@ namespace AndroidPlugin {
 				// data is converted without a null check.
 				args[1].l = AndroidJNI.ToByteArray(data);
 				AndroidJNI.CallStaticVoidMethod(cls, method, args);
+				AndroidJNI.DeleteLocalRef(args[1].l);
+				AndroidJNI.DeleteLocalRef(cls);
 			}
 		}
 
@@ -573,6 +598,8 @@ namespace AndroidPlugin {
 				jvalue [] args = new jvalue[1];
 				args[0].l = AndroidJNI.NewStringUTF(fileName);
 				AndroidJNI.CallStaticVoidMethod(cls, method, args);
+				AndroidJNI.DeleteLocalRef(args[0].l);
+				AndroidJNI.DeleteLocalRef(cls);
 			}
 			
 			/// <summary>
@@ -596,6 +623,10 @@ namespace AndroidPlugin {
 				args[2].l = bitmap != null ? AndroidJNI.ToByteArray(bitmap) : IntPtr.Zero;
 				args[3].l = data != null ? AndroidJNI.ToByteArray(data) : IntPtr.Zero;
 				AndroidJNI.CallStaticVoidMethod(cls, method, args);
+				AndroidJNI.DeleteLocalRef(args[1].l);
+				AndroidJNI.DeleteLocalRef(args[2].l);
+				AndroidJNI.DeleteLocalRef(args[3].l);
+				AndroidJNI.DeleteLocalRef(cls);
 			}
 			
 			/// <summary>
@@ -614,6 +645,8 @@ namespace AndroidPlugin {
 				args[1].z = allowAddButton;
 				args[2].z = allowDelete;
 				AndroidJNI.CallStaticVoidMethod(cls, method, args);
+				AndroidJNI.DeleteLocalRef(args[0].l);
+				AndroidJNI.DeleteLocalRef(cls);
 			}
 		}
 		
@@ -676,6 +709,10 @@ namespace AndroidPlugin {
 				args[3].l = icon != null ? AndroidJNI.ToByteArray(icon) : IntPtr.Zero;
 				args[4].l = AndroidJNI.NewStringUTF(description);
 				AndroidJNI.CallStaticVoidMethod(cls, method, args);
+				AndroidJNI.DeleteLocalRef(args[1].l);
+				AndroidJNI.DeleteLocalRef(args[3].l);
+				AndroidJNI.DeleteLocalRef(args[4].l);
+				AndroidJNI.DeleteLocalRef(cls);
 			}
 			
 			/// <summary>

@@ -35,6 +35,9 @@ namespace AndroidPlugin {
 			args[0].l = AndroidJNI.NewStringUTF(productId);
 			args[1].l = AndroidJNI.NewStringUTF(price);
 			AndroidJNI.CallStaticVoidMethod(cls, method, args);
+			AndroidJNI.DeleteLocalRef(args[0].l);
+			AndroidJNI.DeleteLocalRef(args[1].l);
+			AndroidJNI.DeleteLocalRef(cls);
 		}
 		
 		/// <summary>
@@ -59,6 +62,8 @@ namespace AndroidPlugin {
 			jvalue [] args = new jvalue[1];
 			args[0].l = AndroidJNI.NewStringUTF(itemid);
 			AndroidJNI.CallStaticVoidMethod(cls, method, args);
+			AndroidJNI.DeleteLocalRef(args[0].l);
+			AndroidJNI.DeleteLocalRef(cls);
 		}
 		
 		/// <summary>

@@ -25,6 +25,9 @@ namespace AndroidPlugin {
 			args[0].l = AndroidJNI.NewStringUTF(title);
 			args[1].l = AndroidJNI.NewStringUTF(html);
 			AndroidJNI.CallStaticVoidMethod(cls, method, args);
+			AndroidJNI.DeleteLocalRef(args[0].l);
+			AndroidJNI.DeleteLocalRef(args[1].l);
+			AndroidJNI.DeleteLocalRef(cls);
 		}
 		
 		/// <summary>
@@ -72,6 +75,8 @@ namespace AndroidPlugin {
 			jvalue [] args = new jvalue[1];
 			args[0].l = AndroidJNI.NewStringUTF(idstr);
 			AndroidJNI.CallStaticVoidMethod(cls, method, args);
+			AndroidJNI.DeleteLocalRef(args[0].l);
+			AndroidJNI.DeleteLocalRef(cls);
 		}
 		
 		/// <summary>

@@ -1,8 +1,8 @@
 // Stand-in for the engine's JNI bridge: FindClass("up/Core") finds the device stand-in class
 // up.Core in this assembly, GetStaticMethodID finds its static method by name and JNI signature,
 // and CallStatic*Method converts the jvalue slots as the signature says. Java objects (strings,
-// arrays) live in a reference table behind IntPtr handles. A missing class or method fails at the
-// call, as on a device.
+// arrays) live in a reference table behind IntPtr handles until DeleteLocalRef clears them. A
+// missing class or method fails at the call, as on a device.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -96,6 +96,7 @@ namespace UnityEngine
 		public static string CallStaticStringMethod(IntPtr clazz, IntPtr methodID, jvalue[] args) { return (string)Call(methodID, args); }
 
 		public static IntPtr NewStringUTF(string bytes) { return Ref(bytes); }
+		public static void DeleteLocalRef(IntPtr obj) { if (obj != IntPtr.Zero) _refs[(int)obj] = null; }
 		public static IntPtr ToIntArray(int[] array) { return Ref(array?.ToArray()); }
 		public static IntPtr ToByteArray(byte[] array) { return Ref(array?.ToArray()); }
 
