@@ -16,9 +16,6 @@ public class Director : MonoBehaviour
 
 	public bool gameStart;
 
-	/// <summary>
-	/// Kept for reference; GetCurrentLevelPath uses the same literal.
-	/// </summary>
 	private const string FILE_NAME = "Levels/Planet%1d/P%1d_Level%2d";
 
 	private bool _noShipLoosed;
@@ -117,7 +114,7 @@ public class Director : MonoBehaviour
 		this.musicTime += TimeHelper.Instance.MusicDeltaTime;
 		// A while, not an if, so several events due in one frame all spawn before the frame ends.
 		// This relies on Events being sorted by Beats.
-		while (this._remaining_ships_events > 0 && (float)this._level_container.Events[this._current_ship_index].Beats < this.Time)
+		while (this._remaining_ships_events > 0 && this._level_container.Events[this._current_ship_index].Beats < this.Time)
 		{
 			this.SpawnShip();
 		}
@@ -254,17 +251,17 @@ public class Director : MonoBehaviour
 			{
 				// On a continue a random ship is released and made active. Its destroyed power is
 				// put back so the player keeps their upgrades.
-				int num = ShipSelector.Instance.releaseRandomShip(false);
-				Squadron.Instance.SetActiveShip(num, true);
+				int shipIndex = ShipSelector.Instance.releaseRandomShip(false);
+				Squadron.Instance.SetActiveShip(shipIndex, true);
 				Squadron.Instance.MainShipController.GameobjectRenderer.SetActive(true);
-				Squadron.Instance.MainShipController.SetActiveShipModel(num);
-				ShipSelector.Instance.currentSelected = num;
-				ShipSelector.Instance.indicators[num].release(false);
-				ShipSelector.Instance.indicators[num].enable();
-				ShipSelector.Instance.setShipPower(num, ShipSelector.Instance.getDestroyedShipPower(num));
+				Squadron.Instance.MainShipController.SetActiveShipModel(shipIndex);
+				ShipSelector.Instance.currentSelected = shipIndex;
+				ShipSelector.Instance.indicators[shipIndex].release(false);
+				ShipSelector.Instance.indicators[shipIndex].enable();
+				ShipSelector.Instance.setShipPower(shipIndex, ShipSelector.Instance.getDestroyedShipPower(shipIndex));
 				Squadron.Instance.updateShipPower();
 			}
-			Squadron.Instance.ExecuteFormation(new Squadron.Formation(Squadron.Instance.FormationDisperse), new float?(0.01f));
+			Squadron.Instance.ExecuteFormation(Squadron.Instance.FormationDisperse, 0.01f);
 			Squadron.Instance.MainShipController.Shield.deactivate();
 			InGameUIEventHandler.Instance.BringShipSelectionPanel(false);
 			this.isGameEnded = false;
@@ -287,13 +284,12 @@ public class Director : MonoBehaviour
 		}
 		// Zones are 0-based in GameManager but shown 1-based, so zone 0 on planet 2 tracks as
 		// "start/2-1-easy" if HARDNESS[0] is "Easy".
-		int num = GameManager.selectedZone + 1;
 		PluginScript.Instance.track(string.Concat(new object[]
 		{
 			"start/",
 			GameManager.selectedPlanet,
 			"-",
-			num,
+			GameManager.selectedZone + 1,
 			"-",
 			GameManager.HARDNESS[GameManager.selectedHardness].ToLower()
 		}));
@@ -413,10 +409,10 @@ public class Director : MonoBehaviour
 			this.CommitShipSpawn();
 			return;
 		}
-		Drifter component = Pool.Instance.GetInstance(shipEvent.ShipPrefab.GetComponent<PooledGameobject>()).GetComponent<Drifter>();
-		component.transform.position = shipEvent.StartPosition;
-		component.ParentingAngleOffset = shipEvent.AngleOffset;
-		component.InitializeParentData();
+		Drifter drifter = Pool.Instance.GetInstance(shipEvent.ShipPrefab.GetComponent<PooledGameobject>()).GetComponent<Drifter>();
+		drifter.transform.position = shipEvent.StartPosition;
+		drifter.ParentingAngleOffset = shipEvent.AngleOffset;
+		drifter.InitializeParentData();
 		this.CommitShipSpawn();
 	}
 
@@ -425,7 +421,7 @@ public class Director : MonoBehaviour
 	/// </summary>
 	private void ReachPoint(float p_time)
 	{
-		while (this._remaining_ships_events > 0 && (float)this._level_container.Events[this._current_ship_index].Beats < p_time)
+		while (this._remaining_ships_events > 0 && this._level_container.Events[this._current_ship_index].Beats < p_time)
 		{
 			this.CommitShipSpawn();
 		}
@@ -442,11 +438,10 @@ public class Director : MonoBehaviour
 
 	private string GetCurrentLevelPath()
 	{
-		int num = GameManager.selectedZone + 1;
+		int zone = GameManager.selectedZone + 1;
 		// Planet and zone are zero-padded to two digits. Planet 1, zone 0 gives
 		// "Levels/Planet01/P01_Level01".
-		string text = "Levels/Planet%1d/P%1d_Level%2d".Replace("%1d", GameManager.selectedPlanet.ToString("D2")).Replace("%2d", num.ToString("D2"));
-		return text;
+		return FILE_NAME.Replace("%1d", GameManager.selectedPlanet.ToString("D2")).Replace("%2d", zone.ToString("D2"));
 	}
 
 	public void forceActiveState()
@@ -457,7 +452,7 @@ public class Director : MonoBehaviour
 	public void forceActiveState(bool releaseUp)
 	{
 		PlayerInputs.Instance.forceMouseDown(releaseUp);
-		Squadron.Instance.ExecuteFormation(new Squadron.Formation(Squadron.Instance.FormationDisperse), new float?(0.01f));
+		Squadron.Instance.ExecuteFormation(Squadron.Instance.FormationDisperse, 0.01f);
 		InGameUIEventHandler.Instance.BringShipSelectionPanel(false);
 	}
 
@@ -495,14 +490,13 @@ public class Director : MonoBehaviour
 	{
 		if (this._noShipLoosed)
 		{
-			int selectedHardness = GameManager.selectedHardness;
-			if (selectedHardness != 0)
+			if (GameManager.selectedHardness != 0)
 			{
-				if (selectedHardness != 1)
+				if (GameManager.selectedHardness != 1)
 				{
-					if (selectedHardness != 2)
+					if (GameManager.selectedHardness != 2)
 					{
-						if (selectedHardness == 3)
+						if (GameManager.selectedHardness == 3)
 						{
 							AchievementManager.submitAchievement("com.renrivan.game.Squadron1945.Immortalextreme");
 						}
@@ -530,12 +524,11 @@ public class Director : MonoBehaviour
 		{
 			if (GameManager.selectedHardness == 0)
 			{
-				int selectedPlanet = GameManager.selectedPlanet;
-				if (selectedPlanet != 1)
+				if (GameManager.selectedPlanet != 1)
 				{
-					if (selectedPlanet != 2)
+					if (GameManager.selectedPlanet != 2)
 					{
-						if (selectedPlanet == 3)
+						if (GameManager.selectedPlanet == 3)
 						{
 							AchievementManager.submitAchievement("com.renrivan.game.Squadron1945.Easythree");
 						}
@@ -552,12 +545,11 @@ public class Director : MonoBehaviour
 			}
 			else if (GameManager.selectedHardness == 1)
 			{
-				int selectedPlanet2 = GameManager.selectedPlanet;
-				if (selectedPlanet2 != 1)
+				if (GameManager.selectedPlanet != 1)
 				{
-					if (selectedPlanet2 != 2)
+					if (GameManager.selectedPlanet != 2)
 					{
-						if (selectedPlanet2 == 3)
+						if (GameManager.selectedPlanet == 3)
 						{
 							AchievementManager.submitAchievement("com.renrivan.game.Squadron1945.Mediumthree");
 						}
@@ -574,12 +566,11 @@ public class Director : MonoBehaviour
 			}
 			else if (GameManager.selectedHardness == 2)
 			{
-				int selectedPlanet3 = GameManager.selectedPlanet;
-				if (selectedPlanet3 != 1)
+				if (GameManager.selectedPlanet != 1)
 				{
-					if (selectedPlanet3 != 2)
+					if (GameManager.selectedPlanet != 2)
 					{
-						if (selectedPlanet3 == 3)
+						if (GameManager.selectedPlanet == 3)
 						{
 							AchievementManager.submitAchievement("com.renrivan.game.Squadron1945.Hardthree");
 						}
@@ -596,12 +587,11 @@ public class Director : MonoBehaviour
 			}
 			else if (GameManager.selectedHardness == 3)
 			{
-				int selectedPlanet4 = GameManager.selectedPlanet;
-				if (selectedPlanet4 != 1)
+				if (GameManager.selectedPlanet != 1)
 				{
-					if (selectedPlanet4 != 2)
+					if (GameManager.selectedPlanet != 2)
 					{
-						if (selectedPlanet4 == 3)
+						if (GameManager.selectedPlanet == 3)
 						{
 							AchievementManager.submitAchievement("com.renrivan.game.Squadron1945.Extremethree");
 						}
@@ -626,14 +616,13 @@ public class Director : MonoBehaviour
 		// 3.
 		if (totalPlanetStar >= 30)
 		{
-			int selectedHardness2 = GameManager.selectedHardness;
-			if (selectedHardness2 != 0)
+			if (GameManager.selectedHardness != 0)
 			{
-				if (selectedHardness2 != 1)
+				if (GameManager.selectedHardness != 1)
 				{
-					if (selectedHardness2 != 2)
+					if (GameManager.selectedHardness != 2)
 					{
-						if (selectedHardness2 == 3)
+						if (GameManager.selectedHardness == 3)
 						{
 							AchievementManager.submitAchievement("com.renrivan.game.Squadron1945.Starscollectorextreme");
 						}
@@ -658,14 +647,13 @@ public class Director : MonoBehaviour
 		totalPlanetStar += PrefManager.getTotalPlanetStar(3, GameManager.selectedHardness);
 		if (totalPlanetStar >= 90)
 		{
-			int selectedHardness3 = GameManager.selectedHardness;
-			if (selectedHardness3 != 0)
+			if (GameManager.selectedHardness != 0)
 			{
-				if (selectedHardness3 != 1)
+				if (GameManager.selectedHardness != 1)
 				{
-					if (selectedHardness3 != 2)
+					if (GameManager.selectedHardness != 2)
 					{
-						if (selectedHardness3 == 3)
+						if (GameManager.selectedHardness == 3)
 						{
 							AchievementManager.submitAchievement("com.renrivan.game.Squadron1945.Starsystemextreme");
 						}
