@@ -86,21 +86,20 @@ public class Enemy : CachedMonoBehaviour, IColoredElement
 		// the model draws. This needs a SpriteRenderer in the children.
 		if (this.Use3dModel)
 		{
-			GameObject gameObject = UnityEngine.Object.Instantiate<GameObject>(LevelPrefabs.Instance.PrefabPlaneModel);
-			gameObject.transform.position = base.transform.position;
+			GameObject model = UnityEngine.Object.Instantiate<GameObject>(LevelPrefabs.Instance.PrefabPlaneModel);
+			model.transform.position = base.transform.position;
 			// The model prefab is sized at 25 times ModelScale. A scale of (1,1,1) gives 25 units.
-			gameObject.transform.localScale = this.ModelScale * 25f;
-			gameObject.transform.parent = base.transform;
-			this._mesh_material = gameObject.GetComponent<Renderer>().material;
+			model.transform.localScale = this.ModelScale * 25f;
+			model.transform.parent = base.transform;
+			this._mesh_material = model.GetComponent<Renderer>().material;
 			this._mesh_material.SetTexture("_MainTexture", this._sprite_renderer.sprite.texture);
-			Lean component = gameObject.GetComponent<Lean>();
-			component.MonitoredBody = base.transform;
-			component.PlaneOffset = true;
-			SpriteRenderer[] componentsInChildren = base.GetComponentsInChildren<SpriteRenderer>();
-			SpriteRenderer[] array = componentsInChildren;
-			for (int i = 0; i < array.Length; i++)
+			Lean lean = model.GetComponent<Lean>();
+			lean.MonitoredBody = base.transform;
+			lean.PlaneOffset = true;
+			SpriteRenderer[] sprites = base.GetComponentsInChildren<SpriteRenderer>();
+			for (int i = 0; i < sprites.Length; i++)
 			{
-				array[i].enabled = false;
+				sprites[i].enabled = false;
 			}
 		}
 		// This runs only in Awake, so the fire-rate scaling applies once per pooled instance, not
@@ -124,7 +123,7 @@ public class Enemy : CachedMonoBehaviour, IColoredElement
 		// reused.
 		this._blade = null;
 		this._blink = new BlinkSprite(this, 0.1f, Color.black);
-		this._current_health = GameManager.Instance.getEnemyHealth((float)this.MaxHealth);
+		this._current_health = GameManager.Instance.getEnemyHealth(this.MaxHealth);
 	}
 
 	private void OnDisable()
@@ -153,10 +152,10 @@ public class Enemy : CachedMonoBehaviour, IColoredElement
 	{
 		if (p_collider.CompareTag("FriendlyBullet"))
 		{
-			PlayerBullet component = p_collider.GetComponent<PlayerBullet>();
-			if (component != null)
+			PlayerBullet bullet = p_collider.GetComponent<PlayerBullet>();
+			if (bullet != null)
 			{
-				if (component.DestroyUponImpact)
+				if (bullet.DestroyUponImpact)
 				{
 					p_collider.gameObject.GetComponent<PooledGameobject>().Dispose();
 				}
@@ -166,7 +165,7 @@ public class Enemy : CachedMonoBehaviour, IColoredElement
 					// credited if this enemy later explodes.
 					this._blade = p_collider.GetComponent<Blade>();
 				}
-				this.RegisterHit(component.Damage);
+				this.RegisterHit(bullet.Damage);
 			}
 			else
 			{
@@ -179,21 +178,21 @@ public class Enemy : CachedMonoBehaviour, IColoredElement
 	{
 		Score.Instance.PushScoringEvent(100f);
 		// Range(1, 4) on integers excludes 4, so this picks Explosion_1 to Explosion_3.
-		PooledGameobject instance = Pool.Instance.GetInstance("Explosion_" + UnityEngine.Random.Range(1, 4));
-		instance.transform.position = this.transform.position;
-		instance.transform.eulerAngles = new Vector3(0f, 0f, (float)UnityEngine.Random.Range(0, 360));
+		PooledGameobject explosion = Pool.Instance.GetInstance("Explosion_" + UnityEngine.Random.Range(1, 4));
+		explosion.transform.position = this.transform.position;
+		explosion.transform.eulerAngles = new Vector3(0f, 0f, UnityEngine.Random.Range(0, 360));
 		if (this.Use3dModel)
 		{
-			instance.transform.localScale = this.ModelScale;
+			explosion.transform.localScale = this.ModelScale;
 		}
 		else
 		{
-			instance.transform.localScale = this.transform.localScale;
+			explosion.transform.localScale = this.transform.localScale;
 		}
 		if (this.SpawnPowerUp)
 		{
-			PooledGameobject instance2 = Pool.Instance.GetInstance("PowerUp_Generic");
-			instance2.transform.position = this.transform.position;
+			PooledGameobject powerUp = Pool.Instance.GetInstance("PowerUp_Generic");
+			powerUp.transform.position = this.transform.position;
 		}
 		SoundMaestro.Instance.playExplosion(this.explosionSound);
 		PrefManager.addEnnemiDestroyed();
@@ -208,16 +207,16 @@ public class Enemy : CachedMonoBehaviour, IColoredElement
 
 	private void setSpawnDifficulty()
 	{
-		TimeChildSpawn component = base.GetComponent<TimeChildSpawn>();
-		if (component == null)
+		TimeChildSpawn spawner = base.GetComponent<TimeChildSpawn>();
+		if (spawner == null)
 		{
 			return;
 		}
-		float num = GameManager.Instance.getEnemyFireRate();
-		component.BaseCooldown /= num;
-		component.CooldownCurveDuration /= num;
+		float fireRate = GameManager.Instance.getEnemyFireRate();
+		spawner.BaseCooldown /= fireRate;
+		spawner.CooldownCurveDuration /= fireRate;
 		// A higher fire rate divides the cooldowns and multiplies the curve. At a rate of 2, a
 		// base cooldown of 1 becomes 0.5.
-		component.CooldownCurveMultiplier *= num;
+		spawner.CooldownCurveMultiplier *= fireRate;
 	}
 }

@@ -43,20 +43,20 @@ public class Pool : CachedMonoBehaviour
 		this._gameobject_folders = new List<GameObject>();
 		// Leftover children, such as those from edit mode, are destroyed so the folders and pools
 		// start empty.
-		Transform[] componentsInChildren = base.GetComponentsInChildren<Transform>();
-		for (int i = 0; i < componentsInChildren.Length; i++)
+		Transform[] children = base.GetComponentsInChildren<Transform>();
+		for (int i = 0; i < children.Length; i++)
 		{
-			if (componentsInChildren[i] != base.transform)
+			if (children[i] != base.transform)
 			{
-				UnityEngine.Object.DestroyImmediate(componentsInChildren[i].gameObject);
+				UnityEngine.Object.DestroyImmediate(children[i].gameObject);
 			}
 		}
 		for (int j = 0; j < this._base_gameobjects.Count; j++)
 		{
 			this._pools.Add(new List<PooledGameobject>());
-			GameObject gameObject = new GameObject(this._base_gameobjects[j].name);
-			gameObject.transform.parent = base.transform;
-			this._gameobject_folders.Add(gameObject);
+			GameObject folder = new GameObject(this._base_gameobjects[j].name);
+			folder.transform.parent = base.transform;
+			this._gameobject_folders.Add(folder);
 		}
 		this._subpool_index_dictionary = new Dictionary<string, int>();
 		for (int k = 0; k < this._base_gameobjects.Count; k++)
@@ -88,23 +88,23 @@ public class Pool : CachedMonoBehaviour
 		{
 			return null;
 		}
-		PooledGameobject pooledGameobject = null;
+		PooledGameobject instance = null;
 		for (int i = 0; i < this._pools[index].Count; i++)
 		{
 			if (this._pools[index][i].Disposed)
 			{
-				pooledGameobject = this._pools[index][i];
+				instance = this._pools[index][i];
 				break;
 			}
 		}
-		if (pooledGameobject == null)
+		if (instance == null)
 		{
 			// When no object is free, IncrementStep clones are added, all disposed, and the last one
 			// is used. An IncrementStep of 0 returns null and makes Initialize throw.
-			pooledGameobject = this.ExtendPool(index, this.IncrementStep);
+			instance = this.ExtendPool(index, this.IncrementStep);
 		}
-		pooledGameobject.Initialize();
-		return pooledGameobject;
+		instance.Initialize();
+		return instance;
 	}
 
 	public GameObject GetBaseGameobject(string p_name)
@@ -119,14 +119,14 @@ public class Pool : CachedMonoBehaviour
 
 	private PooledGameobject ExtendPool(int p_pool_index, int p_quantity)
 	{
-		PooledGameobject pooledGameobject = null;
+		PooledGameobject clone = null;
 		for (int i = 0; i < p_quantity; i++)
 		{
-			pooledGameobject = UnityEngine.Object.Instantiate<PooledGameobject>(this._base_gameobjects[p_pool_index]);
-			pooledGameobject.transform.parent = this._gameobject_folders[p_pool_index].transform;
-			this._pools[p_pool_index].Add(pooledGameobject);
-			pooledGameobject.Dispose();
+			clone = UnityEngine.Object.Instantiate<PooledGameobject>(this._base_gameobjects[p_pool_index]);
+			clone.transform.parent = this._gameobject_folders[p_pool_index].transform;
+			this._pools[p_pool_index].Add(clone);
+			clone.Dispose();
 		}
-		return pooledGameobject;
+		return clone;
 	}
 }

@@ -45,7 +45,7 @@ public class PooledGameobject : CachedMonoBehaviour
 				if (Pool.Instance.AutomaticSortingLayers[i] == this._sprite_renderer.sortingLayerName)
 				{
 					// Each spawn draws above earlier ones on the same layer. The counter is never
-					// reset in the code shown.
+					// reset.
 					this._sprite_renderer.sortingOrder = Pool.Instance.HighestSortingLayerValue[i]++;
 					break;
 				}
