@@ -11,7 +11,7 @@ public class PlayerBomb : MonoBehaviour
     private bool _bombAgainstBoss;
     private int _destroyedEnnemies;
 
-    private float _f = 0;
+    private float _progress = 0;
     private CircleCollider2D _collider;
 
     private void Awake()
@@ -21,7 +21,7 @@ public class PlayerBomb : MonoBehaviour
 
     private void OnEnable()
     {
-        this._f = 0;
+        this._progress = 0;
         this._bombAgainstBoss = true;
         this._destroyedEnnemies = 0;
         this._collider.radius = this.radiusFrom;
@@ -34,12 +34,12 @@ public class PlayerBomb : MonoBehaviour
     /// </summary>
     private void Update()
     {
-        this._f += this.speed * Time.unscaledDeltaTime;
-        this._f = Mathf.Clamp01(this._f);
+        this._progress += this.speed * Time.unscaledDeltaTime;
+        this._progress = Mathf.Clamp01(this._progress);
 
-        _collider.radius = Mathf.Lerp(this.radiusFrom, this.radiusTo, this.curve.Evaluate(this._f));
+        _collider.radius = Mathf.Lerp(this.radiusFrom, this.radiusTo, this.curve.Evaluate(this._progress));
 
-        if (this._f >= 1f)
+        if (this._progress >= 1f)
         {
             // The collider is disabled before the pooled object is disposed, so no trigger fires
             // after the blast ends.
@@ -62,10 +62,10 @@ public class PlayerBomb : MonoBehaviour
 
         if (collider.CompareTag("EnemyShip"))
         {
-            var e = collider.GetComponent<Enemy>();
-            if (e != null)
+            var enemy = collider.GetComponent<Enemy>();
+            if (enemy != null)
             {
-                e.Explode();
+                enemy.Explode();
                 _destroyedEnnemies++;
             }
 

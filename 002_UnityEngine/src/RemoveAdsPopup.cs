@@ -59,8 +59,7 @@ public class RemoveAdsPopup : MonoBehaviour
 			return;
 			}
 		
-		MenuButton.ButtonType bType = button.type;
-		switch (bType) 
+		switch (button.type) 
 			{
 			case MenuButton.ButtonType.OK:
 				SoundManager.Instance.PlaySound("sfx_menu_back");

@@ -69,13 +69,13 @@ public class SoundMaestro : MonoBehaviour
             {
                 // Random.Range with ints excludes the upper bound, so with totalSmallExplosion = 3
                 // the suffix is 1, 2 or 3.
-                int rand_id = Random.Range(0, (SoundManager.Instance as SoundManager).totalSmallExplosion) + 1;
+                int rand_id = Random.Range(0, SoundManager.Instance.totalSmallExplosion) + 1;
                 SoundManager.Instance.PlaySound("sfx_ingame_explosion_small" + rand_id);
             }
                 break;
             case Enemy.ExplosionSound.MEDIUM_EXPLOSION:
             {
-                int rand_id = Random.Range(0, (SoundManager.Instance as SoundManager).totalMediumExplosion) + 1;
+                int rand_id = Random.Range(0, SoundManager.Instance.totalMediumExplosion) + 1;
                 SoundManager.Instance.PlaySound("sfx_ingame_explosion_medium" + rand_id);
             }
                 break;

@@ -317,7 +317,7 @@ public class SoundManager : MonoBehaviour
         AudioSource source = System.Array.Find(obj.GetComponents<AudioSource>(), s => s.clip != null && s.clip.name.Equals(soundName));
         if (source == null)
         {
-            AudioSource sourceObj = obj.AddComponent<AudioSource>() as AudioSource;
+            AudioSource sourceObj = obj.AddComponent<AudioSource>();
             sourceObj.clip = sound.clip;
             sourceObj.loop = sound.loop;
             sourceObj.volume = sound.volume;
